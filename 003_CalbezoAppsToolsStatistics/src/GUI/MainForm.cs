@@ -1,0 +1,162 @@
+using Calbezo.Apps.Tools.Statistics.Model;
+using Calbezo.Common.Forms;
+using Calbezo.Common.Library;
+
+namespace Calbezo.Apps.Tools.Statistics.GUI;
+
+/// <summary>
+/// Represents the main form of the Calbezo statistics application.
+/// </summary>
+public partial class MainForm : Form
+{
+    private readonly YConfigurationProvider<Config> _configurationProvider;
+    private readonly List<string> _recentFiles;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="MainForm"/> class.
+    /// </summary>
+    public MainForm()
+    {
+        InitializeComponent();
+        Text = YAssemblyInformations.GetAppTitle(YVersionFormat.Release);
+
+        _configurationProvider = new("", "");
+        // A missing or null stored list falls back to an empty one.
+        _recentFiles = _configurationProvider.HasConfiguration(Config.RecentFiles)
+            ? _configurationProvider.GetConfiguration<List<string>>(Config.RecentFiles) ?? new()
+            : new();
+        _syncRecentFiles();
+    }
+
+    /// <summary>
+    /// Synchronizes the recent files and populates the "Recent Files" menu items.
+    /// </summary>
+    private void _syncRecentFiles()
+    {
+        // Each sync stores the list before rebuilding the menu.
+        _configurationProvider.SetConfiguration(Config.RecentFiles, _recentFiles);
+        recentFilesToolStripMenuItem.DropDownItems.Clear();
+        for (var i = 0; i < _recentFiles.Count; i++)
+        {
+            var text = _recentFiles[i];
+            var menuItem = new ToolStripMenuItem
+            {
+                AutoSize = true,
+                Text = text,
+                ToolTipText = text,
+                ShowShortcutKeys = true,
+            };
+            // i = 0 gives Ctrl+1 and i = 8 gives Ctrl+9.
+            if (i < 10)
+                menuItem.ShortcutKeys = (Keys.Control | (Keys.D0 + i + 1));
+            menuItem.Click += _toolStripMenuItem_Click;
+            recentFilesToolStripMenuItem.DropDownItems.Add(menuItem);
+        }
+        recentFilesToolStripMenuItem.Enabled = recentFilesToolStripMenuItem.DropDownItems.Count != 0;
+    }
+
+    /// <summary>
+    /// Event handler for ToolStripMenuItem Click event.
+    /// </summary>
+    private void _toolStripMenuItem_Click(object? sender, EventArgs e)
+    {
+        // The menu Text is used as the path, so it must stay the full file path.
+        var file = (sender as ToolStripMenuItem)?.Text ?? string.Empty;
+        _loadCsv(file);
+    }
+
+    /// <summary>
+    /// Event handler for Open ToolStripMenuItem Click event.
+    /// </summary>
+    private void _openToolStripMenuItem_Click(object? sender, EventArgs e)
+    {
+        OpenFileDialog dialog = new()
+        {
+            Title = "Open Comma separated CSV file",
+            Filter = "Comma separated CSV file (*.csv)|*.csv|All files (*)|*",
+        };
+        if (dialog.ShowDialog() != DialogResult.OK)
+            return;
+
+        _loadCsv(dialog.FileName);
+    }
+
+    /// <summary>
+    /// Loads a CSV file and populates the statistics.
+    /// </summary>
+    private void _loadCsv(string csvFile)
+    {
+        List<string> graphs = new();
+        string[] lines;
+        try
+        {
+            // Lines are trimmed and blank ones dropped. Read errors and an empty file share one
+            // alert and return before any state changes.
+            lines = File
+                .ReadAllLines(csvFile)
+                .Select(x => x.Trim())
+                .Where(x => !string.IsNullOrWhiteSpace(x))
+                .ToArray();
+            if (!lines.Any())
+                throw new Exception("File is empty.");
+        }
+        catch (Exception err)
+        {
+            YUserInteract.Alert(err.Message, "Error", MessageBoxButtons.OK);
+            return;
+        }
+
+        Text = YAssemblyInformations.GetAppTitle(YVersionFormat.Release) + " - " + Path.GetFileName(csvFile);
+
+        // Moves the path to the front of the list.
+        _recentFiles.Remove(csvFile);
+        _recentFiles.Insert(0, csvFile);
+        _syncRecentFiles();
+
+        // In the header, the first cell names the label column and the rest name the categories.
+        var categories = lines[0].SplitNotNull(',');
+        // The header ends up last after Reverse and is dropped by SkipLast, so rows are processed
+        // bottom to top. For example, header, r1, r2, r3 becomes r3, r2, r1.
+        lines = lines.Reverse().SkipLast(1).ToArray();
+
+        var graphTitle = categories[0];
+        categories = categories[1..];
+
+        // Holds every parsed value, one list per category column, in row order.
+        List<List<double>> maxByItemByCategory = new();
+
+        foreach (var line in lines)
+        {
+            var statistics = line.SplitNotNull(',');
+            // Rows whose field count differs from the header are skipped.
+            if (statistics.Length != categories.Length + 1)
+                continue;
+
+            graphs.Add(statistics[0]);
+            statistics = statistics[1..];
+            for (var i = 0; i < statistics.Length; i++)
+            {
+                if (i >= maxByItemByCategory.Count)
+                    maxByItemByCategory.Add(new());
+                // double.Parse uses the current culture. A non-numeric cell throws here, outside
+                // the try above, after the title and recent files have already changed.
+                maxByItemByCategory[i].Add(double.Parse(statistics[i]));
+            }
+        }
+
+        // Cleared first, because Add rejects sets whose count differs from existing views.
+        statisticSetContainer_SSC.Clear();
+
+        for (var i = 0; i < maxByItemByCategory.Count; i++)
+        {
+            // Every set receives the same list of row labels.
+            StatisticSet set = new(graphTitle, categories[i], graphs, maxByItemByCategory[i]);
+            statisticSetContainer_SSC.Add(set);
+        }
+    }
+
+    private enum Config
+    {
+        RecentFiles,
+    }
+}
