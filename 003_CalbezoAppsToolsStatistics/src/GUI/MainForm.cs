@@ -47,7 +47,7 @@ public partial class MainForm : Form
                 ShowShortcutKeys = true,
             };
             // i = 0 gives Ctrl+1 and i = 8 gives Ctrl+9.
-            if (i < 10)
+            if (i < 9)
                 menuItem.ShortcutKeys = (Keys.Control | (Keys.D0 + i + 1));
             menuItem.Click += _toolStripMenuItem_Click;
             recentFilesToolStripMenuItem.DropDownItems.Add(menuItem);

@@ -31,6 +31,7 @@ public partial class StatisticSetContainer : UserControl
     {
         foreach (var item in _staticticSetViews)
             item.LoadGraphs();
+        _updatePages();
     }
 
     /// <summary>

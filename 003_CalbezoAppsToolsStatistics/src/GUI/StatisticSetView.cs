@@ -71,7 +71,9 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
             // The first page is computed and shown before the rest, so the graph appears without
             // waiting for every page.
             StatisticSet.ComputeFirstGraph(this._statisticSetContainer.EntriesPerPage);
-            this.graph_PB.Invoke(() => { this.SetGraph(); });
+            // The view may not have its window yet when this runs, so the call goes through the
+            // container, which is already shown.
+            this._statisticSetContainer.Invoke(() => { this.SetGraph(); });
             StatisticSet.ComputeOtherGraphs(this._statisticSetContainer.EntriesPerPage);
         }
 

@@ -1,0 +1,146 @@
+using Calbezo.Apps.Tools.Statistics.GUI;
+using Calbezo.Apps.Tools.Statistics.src.GUI;
+using Xunit;
+
+namespace Calbezo.Tests.Statistics;
+
+/// <summary>
+/// The Statistics jobs, through MainForm as Program starts it.
+/// </summary>
+public class MainFormTests : IDisposable
+{
+    private readonly MainForm _form = new();
+
+    public MainFormTests()
+    {
+        _form.WindowState = FormWindowState.Normal;
+        _form.Show();
+    }
+
+    public void Dispose() => _form.Dispose();
+
+    private static string _csv(params string[] lines)
+    {
+        var file = Path.Combine(UI.Home, Guid.NewGuid().ToString("N") + ".csv");
+        File.WriteAllLines(file, lines);
+        return file;
+    }
+
+    private static string _sample() =>
+        _csv("Day,Apples,Pears", "d1,2,10", "d2,4,20", "d3,4,30", "d4,4,40", "d5,5,50", "d6,7,60", "d7,9,70");
+
+    private void _open(string file) => UI.Call(_form, "_loadCsv", file);
+
+    private StatisticSetContainer _container => UI.Field<StatisticSetContainer>(_form, "statisticSetContainer_SSC");
+
+    private List<StatisticSetView> _views => UI.Field<List<StatisticSetView>>(_container, "_staticticSetViews");
+
+    private static string _box(StatisticSetView view, string name) => UI.Field<Control>(view, name).Text;
+
+    private ToolStripMenuItem _recentMenu => UI.Field<ToolStripMenuItem>(_form, "recentFilesToolStripMenuItem");
+
+    private void _waitForGraphs() =>
+        UI.Pump(() => _views.All(x => UI.Field<PictureBox>(x, "graph_PB").Image != null));
+
+    [Fact]
+    public void OpenShowsOneViewPerCategoryWithItsStatistics()
+    {
+        var file = _sample();
+        _open(file);
+        _waitForGraphs();
+
+        Assert.EndsWith(" - " + Path.GetFileName(file), _form.Text);
+        Assert.Equal(["Apples", "Pears"], _views.Select(x => _box(x, "value_TB")));
+        var apples = _views[0];
+        Assert.Equal("10", _box(apples, "graphMax_TB"));
+        Assert.Equal("2", _box(apples, "minimum_TB"));
+        Assert.Equal("9", _box(apples, "maximum_TB"));
+        Assert.Equal(5.0, double.Parse(_box(apples, "average_TB")), 9);
+        // Deviations -3 -1 -1 -1 0 2 4: squares sum to 32, over 7 values.
+        Assert.Equal(Math.Sqrt(32.0 / 7), double.Parse(_box(apples, "sigma_TB")), 9);
+        Assert.Equal("80", _box(_views[1], "graphMax_TB"));
+        Assert.Equal(7, UI.Field<PictureBox>(apples, "graph_PB").Image.Width);
+    }
+
+    [Fact]
+    public void HoverShowsTheRowInEveryViewAndLeavingShowsTheSummary()
+    {
+        _open(_sample());
+        _waitForGraphs();
+        var graph = UI.Field<PictureBox>(_views[1], "graph_PB");
+
+        // Rows are read bottom to top, so column 0 is the last row.
+        UI.Raise(graph, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 0, 50, 0));
+        Assert.Equal("Day : d7 - Apples : 9", _box(_views[0], "value_TB"));
+        Assert.Equal("Day : d7 - Pears : 70", _box(_views[1], "value_TB"));
+
+        UI.Raise(graph, "OnMouseLeave", EventArgs.Empty);
+        Assert.Equal(["Apples", "Pears"], _views.Select(x => _box(x, "value_TB")));
+    }
+
+    [Fact]
+    public void EntriesPerPageSplitsTheGraphIntoPagesAndViewsScrollTogether()
+    {
+        var lines = new[] { "N,A,B" }.Concat(Enumerable.Range(1, 2500).Select(i => $"r{i},{i % 97},{i % 13}")).ToArray();
+        _open(_csv(lines));
+        _waitForGraphs();
+        var pageBox = UI.Field<NumericUpDown>(_container, "page_NUD");
+        var pageLabel = UI.Field<Label>(_container, "page_L");
+        Assert.Equal(1, pageBox.Maximum);
+
+        UI.Field<NumericUpDown>(_container, "entriesPerPage_NUD").Value = 1000;
+        UI.Pump(() => _views.All(x => x.StatisticSet.Graphs.Count == 3));
+        pageBox.Value = 3;
+        Assert.Equal(3, pageBox.Maximum);
+        Assert.EndsWith("of 3", pageLabel.Text);
+        Assert.All(_views, x => Assert.Equal(500, UI.Field<PictureBox>(x, "graph_PB").Image.Width));
+
+        pageBox.Value = 2;
+        UI.Raise(UI.Field<PictureBox>(_views[0], "graph_PB"), "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 50, 0));
+        Assert.Equal("N : r1490 - B : 8", _box(_views[1], "value_TB"));
+
+        var first = UI.Field<Panel>(_views[0], "graphContainer_P");
+        var second = UI.Field<Panel>(_views[1], "graphContainer_P");
+        first.HorizontalScroll.Value = 120;
+        UI.Raise(first, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, 0, 120, ScrollOrientation.HorizontalScroll));
+        Assert.Equal(120, second.HorizontalScroll.Value);
+    }
+
+    [Fact]
+    public void RecentFilesAreKeptAcrossRestartsWithDigitShortcutsAndReopen()
+    {
+        var files = Enumerable.Range(0, 10).Select(_ => _sample()).ToArray();
+        foreach (var file in files)
+            _open(file);
+
+        using var restarted = new MainForm();
+        var items = UI.Field<ToolStripMenuItem>(restarted, "recentFilesToolStripMenuItem").DropDownItems.Cast<ToolStripMenuItem>().ToArray();
+        Assert.Equal(files.Reverse().Take(10), items.Take(10).Select(x => x.Text));
+        Assert.Equal(Keys.Control | Keys.D1, items[0].ShortcutKeys);
+        Assert.Equal(Keys.Control | Keys.D9, items[8].ShortcutKeys);
+        Assert.Equal(Keys.None, items[9].ShortcutKeys);
+
+        restarted.Show();
+        items[9].PerformClick();
+        Assert.EndsWith(Path.GetFileName(files[0]), restarted.Text);
+        Assert.Equal(files[0], UI.Field<ToolStripMenuItem>(restarted, "recentFilesToolStripMenuItem").DropDownItems[0].Text);
+    }
+
+    [Fact]
+    public void AnEmptyOrMissingFileShowsAnErrorAndChangesNothing()
+    {
+        var good = _sample();
+        _open(good);
+        var title = _form.Text;
+        var views = _views.ToArray();
+
+        var alerts = UI.Answer(() => _open(_csv("", "   ")), "OK");
+        alerts.AddRange(UI.Answer(() => _open(Path.Combine(UI.Home, "missing.csv")), "OK"));
+
+        Assert.Equal("Error: File is empty.", alerts[0]);
+        Assert.StartsWith("Error: ", alerts[1]);
+        Assert.Equal(title, _form.Text);
+        Assert.Equal(views, _views);
+        Assert.Equal(good, _recentMenu.DropDownItems[0].Text);
+    }
+}

@@ -1,0 +1,83 @@
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Calbezo.Tests;
+
+/// <summary>
+/// Helpers to drive the programs' windows from a test: pumping the message loop, answering the
+/// message boxes they open, and reaching their designer fields.
+/// </summary>
+public static class UI
+{
+    static UI()
+    {
+        // Settings and stores of the tests stay in a folder of their own.
+        var home = Path.Combine(Path.GetTempPath(), "calbezo-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(home);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+        Environment.CurrentDirectory = home;
+        Home = home;
+    }
+
+    public static string Home { get; }
+
+    public static void Pump(Func<bool> until, int milliseconds = 10000)
+    {
+        var end = DateTime.Now.AddMilliseconds(milliseconds);
+        while (!until())
+        {
+            Assert.True(DateTime.Now < end, "timed out waiting for the window");
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+    }
+
+    public static T Field<T>(object owner, string name) =>
+        (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)!.GetValue(owner)!;
+
+    public static object? Call(object owner, string name, params object?[] arguments) =>
+        owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static)!
+            .Invoke(owner, arguments);
+
+    /// <summary>
+    /// Raises a protected On... event method of a control, as a user's action would.
+    /// </summary>
+    public static void Raise(Control control, string method, EventArgs e) =>
+        control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, [e.GetType()], null)!
+            .Invoke(control, [e]);
+
+    /// <summary>
+    /// Answers each message box the action opens with the next button text given, in order, and
+    /// returns the texts of the boxes answered.
+    /// </summary>
+    public static List<string> Answer(Action action, params string[] buttons)
+    {
+        var seen = new List<string>();
+        var pending = new Queue<string>(buttons);
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.GetType().Name == "MessageBoxForm");
+            if (box == null || pending.Count == 0) return;
+            var wanted = pending.Dequeue();
+            seen.Add(box.Text + ": " + _text(box));
+            var button = _all(box).OfType<Button>().First(x => x.Text.Replace("&", "") == wanted);
+            button.PerformClick();
+        };
+        timer.Start();
+        try { action(); }
+        finally { timer.Stop(); timer.Dispose(); }
+        Assert.Empty(pending);
+        return seen;
+    }
+
+    private static string _text(Form box)
+    {
+        return box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(box) as string ?? "";
+    }
+
+    private static IEnumerable<Control> _all(Control control) =>
+        control.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(_all(x)));
+}
