@@ -16,7 +16,6 @@ public static class UI
         // Settings and stores of the tests stay in a folder of their own.
         var home = Path.Combine(Path.GetTempPath(), "calbezo-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(home);
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
         Environment.CurrentDirectory = home;
         Home = home;
     }
