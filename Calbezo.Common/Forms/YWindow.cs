@@ -1,0 +1,37 @@
+namespace Calbezo.Common.Forms;
+
+/// <summary>
+/// A window hosting one control at the control's size, titled by the control's Text and with its
+/// Icon when it is an IYWindow.
+/// </summary>
+public class YWindow : Form
+{
+    private YWindow(Control control)
+    {
+        SuspendLayout();
+        AutoScaleMode = AutoScaleMode.None;
+        StartPosition = FormStartPosition.CenterScreen;
+        FormBorderStyle = FormBorderStyle.FixedSingle;
+        MaximizeBox = false;
+        BackColor = control.BackColor;
+        ForeColor = control.ForeColor;
+        ClientSize = control.Size;
+        Text = control.Text;
+        if (control is IYWindow { Icon: not null } window)
+            Icon = window.Icon;
+        control.Dock = DockStyle.Fill;
+        Controls.Add(control);
+        control.TextChanged += (s, e) => Text = control.Text;
+        ResumeLayout(true);
+    }
+
+    /// <summary>
+    /// The window that hosts the control, made when the control has none yet.
+    /// </summary>
+    public static YWindow FromControl(Control control) =>
+        control.Parent as YWindow is { IsDisposed: false } window ? window : new YWindow(control);
+
+    public static YWindow FromControl<T>(T control)
+        where T : Control =>
+        FromControl((Control)control);
+}
