@@ -19,7 +19,6 @@ namespace Calbezo.Apps.PassKey
         static private void Main(string[] args)
         {
             // These settings must be applied before the first window is created.
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 

@@ -34,11 +34,14 @@ public class YPrivateTextBox : TextBox
     private readonly Label _eye = new() { Dock = DockStyle.Right, Width = 18, Text = "◉", TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
     private char _passwordChar;
     private bool _shown;
+    private bool _hasFocus;
     private bool _useDarkIcon;
     private YPrivateTextBoxShowPrivateTextBehavior _showPrivateTextBehavior;
 
     public YPrivateTextBox()
     {
+        // Mono gives text boxes a fixed WindowText colour; this one takes its parent's, as on Windows.
+        ResetForeColor();
         Controls.Add(_eye);
         _eye.MouseDown += (s, e) =>
         {
@@ -133,12 +136,14 @@ public class YPrivateTextBox : TextBox
 
     protected override void OnGotFocus(EventArgs e)
     {
+        _hasFocus = true;
         _updateDisplay();
         base.OnGotFocus(e);
     }
 
     protected override void OnLostFocus(EventArgs e)
     {
+        _hasFocus = false;
         if (OffFocusDisplayBehavior is YPrivateTextBoxOffFocusDisplayBehavior.HidePrivateText)
             _shown = false;
         _updateDisplay();
@@ -161,29 +166,18 @@ public class YPrivateTextBox : TextBox
 
     private void _updateDisplay()
     {
-        var offFocus = !Focused && !DesignMode;
+        var offFocus = !_hasFocus;
         var mask = _shown ? '\0' : _passwordChar;
         if (offFocus && OffFocusDisplayBehavior is YPrivateTextBoxOffFocusDisplayBehavior.AllAsterisk)
             mask = '*';
+        // Hidden text is masked with blanks, so nothing of it shows.
+        if (offFocus && OffFocusDisplayBehavior is YPrivateTextBoxOffFocusDisplayBehavior.HideText)
+            mask = ' ';
         base.PasswordChar = mask;
-        // Hidden text is drawn in the box's own colour, so nothing of it shows.
-        base.ForeColor = offFocus && OffFocusDisplayBehavior is YPrivateTextBoxOffFocusDisplayBehavior.HideText ? BackColor : _foreColor;
         _eye.Visible = _passwordChar != '\0';
         _eye.Text = ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter
             ? (Text.Length >= 5 ? Text[4].ToString() : "") + (Text.Length > 0 ? Text[Text.Length - 1].ToString() : "")
             : "◉";
         _eye.Width = ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter ? 26 : 18;
-    }
-
-    private Color _foreColor = SystemColors.WindowText;
-
-    public override Color ForeColor
-    {
-        get => _foreColor;
-        set
-        {
-            _foreColor = value;
-            _updateDisplay();
-        }
     }
 }

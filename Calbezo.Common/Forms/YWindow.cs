@@ -26,6 +26,21 @@ public class YWindow : Form
     }
 
     /// <summary>
+    /// Enter and Escape click the accept and cancel buttons. Mono first activates the button, which
+    /// fails for one that is not on the window, so such a button is only clicked, as on Windows.
+    /// </summary>
+    protected override bool ProcessDialogKey(Keys keyData)
+    {
+        var button = keyData == Keys.Enter ? AcceptButton : keyData == Keys.Escape ? CancelButton : null;
+        if (button is Control { Parent: null })
+        {
+            button.PerformClick();
+            return true;
+        }
+        return base.ProcessDialogKey(keyData);
+    }
+
+    /// <summary>
     /// The window that hosts the control, made when the control has none yet.
     /// </summary>
     public static YWindow FromControl(Control control) =>

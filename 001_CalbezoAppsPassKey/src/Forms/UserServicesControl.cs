@@ -226,9 +226,9 @@ public partial class UserServicesControl: UserControl, IYWindow
 
 		Text = _getTitle();
 
-		// LogoutTimeout is in minutes. The log entry says "with saving changes";
+		// LogoutTimeout is in minutes, 0 turning it off. The log entry says "with saving changes";
 		// _abordIfInfoChanged rewrites it if the user declines to save.
-		if ((DateTime.Now - _lastActionTime).TotalMinutes >= _selectedUser.LogoutTimeout)
+		if (_selectedUser.LogoutTimeout > 0 && (DateTime.Now - _lastActionTime).TotalMinutes >= _selectedUser.LogoutTimeout)
 		{
 			_selectedUser.UserLogs.AddLog(_selectedUser.UserId, "Login timeout reached with saving changes");
 			// false removes the Cancel button, so an idle timeout always ends in logout.
