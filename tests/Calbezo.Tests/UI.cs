@@ -48,8 +48,8 @@ public static class UI
             .Invoke(control, [e]);
 
     /// <summary>
-    /// Answers each message box the action opens with the next button text given, in order, and
-    /// returns the texts of the boxes answered.
+    /// Answers each message box or dialog the action opens with the next button text given, in
+    /// order, and returns the texts of the boxes answered.
     /// </summary>
     public static List<string> Answer(Action action, params string[] buttons)
     {
@@ -58,7 +58,7 @@ public static class UI
         var timer = new System.Windows.Forms.Timer { Interval = 50 };
         timer.Tick += (s, e) =>
         {
-            var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.GetType().Name == "MessageBoxForm");
+            var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
             if (box == null || pending.Count == 0) return;
             var wanted = pending.Dequeue();
             seen.Add(box.Text + ": " + _text(box));

@@ -49,14 +49,15 @@ public class GeneratePasswordControl : UserControl, IYWindow
         _password_TB = new TextBox { ReadOnly = true, Location = new Point(6, 64), Width = 346, BackColor = Color.Black, ForeColor = Color.White };
         Controls.Add(_password_TB);
 
-        var generate = new Button { Text = "Generate", FlatStyle = FlatStyle.Flat, Location = new Point(196, 96), Width = 75 };
-        var ok = new Button { Text = usePassword ? "Use" : "Close", FlatStyle = FlatStyle.Flat, Location = new Point(277, 96), Width = 75, DialogResult = usePassword ? DialogResult.OK : DialogResult.Cancel };
-        Controls.AddRange([generate, ok]);
+        var generate = new Button { Text = "Generate", FlatStyle = FlatStyle.Flat, Location = new Point(115, 96), Width = 75 };
+        var use = new Button { Text = "Use", FlatStyle = FlatStyle.Flat, Location = new Point(196, 96), Width = 75, DialogResult = DialogResult.OK, Visible = usePassword };
+        var close = new Button { Text = usePassword ? "Cancel" : "Close", FlatStyle = FlatStyle.Flat, Location = new Point(277, 96), Width = 75, DialogResult = DialogResult.Cancel };
+        Controls.AddRange([generate, use, close]);
         generate.Click += (s, e) => Generate();
         _length_NUD.ValueChanged += (s, e) => Generate();
         foreach (var set in _sets_CKB)
             set.CheckedChanged += (s, e) => Generate();
-        HandleCreated += (s, e) => Window.CancelButton = ok;
+        HandleCreated += (s, e) => Window.CancelButton = close;
         Generate();
     }
 

@@ -1,0 +1,209 @@
+using Calbezo.Apps.PassKey.Database;
+using Calbezo.Apps.PassKey.Forms;
+using Calbezo.Common.Forms;
+using Calbezo.Common.Library;
+using Xunit;
+
+namespace Calbezo.Tests.PassKey;
+
+/// <summary>
+/// Helpers that use the PassKey windows as Program joins them: the login window is a MainControl
+/// in a YWindow.
+/// </summary>
+public abstract class PassKeyTest : IDisposable
+{
+    protected readonly string Username = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+    protected PassKeyTest()
+    {
+        _ = UI.Home;
+    }
+
+    private readonly List<Form> _windows = [];
+
+    public virtual void Dispose()
+    {
+        foreach (var window in _windows)
+            window.Dispose();
+    }
+
+    protected MainControl StartLogin(params string[] args)
+    {
+        var login = new MainControl(args);
+        var window = YWindow.FromControl(login);
+        _windows.Add(window);
+        window.Show();
+        return login;
+    }
+
+    /// <summary>
+    /// Fills the new user dialog (or the edit dialog of a user) and presses OK.
+    /// </summary>
+    protected static UserSettingsControl Settings(string username, string[] passwords, int logoutTimeout = 0, UserServicesControl? parent = null, User? user = null)
+    {
+        var settings = new UserSettingsControl(parent!, user!);
+        YWindow.FromControl(settings).Show();
+        if (user == null)
+            UI.Field<TextBox>(settings, "_username_TB").Text = username;
+        var rows = UI.Field<Calbezo.Apps.PassKey.Controls.PasswordContainerControl>(settings, "_passwords_PC");
+        while (rows.Passwords.Count < passwords.Length)
+            rows.Add();
+        for (var i = 0; i < passwords.Length; i++)
+            rows.Passwords[i].Password = passwords[i];
+        UI.Field<NumericUpDown>(settings, "_loginTimeout_NUD").Value = logoutTimeout;
+        UI.Field<Button>(settings, "_ok_B").PerformClick();
+        return settings;
+    }
+
+    protected void CreateUser(params string[] passwords) =>
+        Assert.Equal(DialogResult.OK, Settings(Username, passwords).Window.DialogResult);
+
+    protected static void Type(MainControl login, string text, Keys key = Keys.Enter)
+    {
+        var box = UI.Field<YPrivateTextBox>(login, "_private_PTB");
+        box.Text = text;
+        UI.Raise(box, "OnKeyUp", new KeyEventArgs(key));
+    }
+
+    protected static string Prompt(MainControl login) => UI.Field<Label>(login, "_private_L").Text;
+
+    protected UserServicesControl LogIn(MainControl login, params string[] passwords)
+    {
+        Type(login, Username);
+        foreach (var password in passwords)
+            Type(login, password);
+        Assert.False(login.Window.Visible);
+        Assert.True(login.UserControl.Window.Visible);
+        _windows.Add(login.UserControl.Window);
+        return login.UserControl;
+    }
+
+    protected User LoadUser(params string[] passwords) =>
+        YDatabase.Load<User>(Path.Combine(MainControl.DatabaseDirectory, Username.GetCalbezoHash() + ".pku"),
+            new[] { Username }.Concat(passwords.Select(x => x.GetSlowCalbezoHash(MainControl.GlobalTimeFactor))).ToArray());
+
+    protected UserLogs LoadLogs() =>
+        UserLogs.Load(Username.GetCalbezoHash(), Username.GetCalbezoHash().GetSlowCalbezoHash(MainControl.GlobalTimeFactor));
+}
+
+/// <summary>
+/// The login window, new user, log in and out, user settings and the small dialogs.
+/// </summary>
+public class LoginTests : PassKeyTest
+{
+    [Fact]
+    public void StartsAtTheUsernameStepOrAtThePasswordStepWithAUsernameArgument()
+    {
+        Assert.Equal("Username :", Prompt(StartLogin()));
+        Assert.Equal("Password :", Prompt(StartLogin(Username)));
+    }
+
+    [Fact]
+    public void NewUserIsSavedEncryptedUnderRawAndAnEmptyUsernameIsRefused()
+    {
+        var alerts = UI.Answer(() => Settings("  ", ["a"]), "OK");
+        Assert.Equal(["Error: Username cannot be empty."], alerts);
+
+        CreateUser("first", "second");
+        var user = LoadUser("first", "second");
+        Assert.Equal(Username, user.Username);
+        Assert.Equal(["New user added"], LoadLogs().Logs.Select(x => x.LogMessage));
+        Assert.Equal(["Error: Username '" + Username + "' already exists."], UI.Answer(() => Settings(Username, ["x"]), "OK"));
+    }
+
+    [Fact]
+    public void LogInWithThePasswordsInOrderAfterRefusedAndResetAttempts()
+    {
+        CreateUser("first", "second");
+        var login = StartLogin();
+
+        Type(login, Username);
+        Assert.Equal("Password :", Prompt(login));
+        Type(login, "second");
+        Type(login, "", Keys.Escape);
+        Assert.Equal("Username :", Prompt(login));
+        Assert.Equal("Attempt to login unsuccessfully with 1 passwords", LoadLogs().Logs.Last().LogMessage);
+
+        var services = LogIn(login, "first", "second");
+        Assert.EndsWith("Username : " + Username, services.Text);
+        Assert.Equal("Attempt to login successfully", LoadLogs().Logs.Last().LogMessage);
+    }
+
+    [Fact]
+    public void LogOutReturnsToTheLoginWindowAndATimeoutOfZeroNeverLogsOut()
+    {
+        CreateUser("first");
+        var login = StartLogin();
+        var services = LogIn(login, "first");
+
+        UI.Call(services, "_checkLogoutTimeout");
+        Assert.True(services.Window.Visible);
+
+        services.TryToLogout();
+        Assert.False(services.Window.Visible);
+        Assert.True(login.Window.Visible);
+        Assert.Equal("Username :", Prompt(login));
+        Assert.Equal("Logged out", LoadLogs().Logs.Last().LogMessage);
+    }
+
+    [Fact]
+    public void EditUserChangesSettingsAndPasswordsThatOpenTheStoreAfterARestart()
+    {
+        CreateUser("first", "second");
+        var services = LogIn(StartLogin(), "first", "second");
+        var user = UI.Field<User>(services, "_selectedUser");
+
+        Settings(Username, ["first", "changed"], 7, services, user);
+
+        var reloaded = LoadUser("first", "changed");
+        Assert.Equal(7, reloaded.LogoutTimeout);
+        Assert.Contains("Passwords changed", LoadLogs().Logs.Select(x => x.LogMessage));
+        LogIn(StartLogin(), "first", "changed");
+    }
+
+    [Fact]
+    public void DeleteUserNeedsTwoConfirmationsThenRemovesTheStore()
+    {
+        CreateUser("first");
+        var services = LogIn(StartLogin(), "first");
+        var user = UI.Field<User>(services, "_selectedUser");
+        var store = Path.Combine(MainControl.DatabaseDirectory, Username.GetCalbezoHash() + ".pku");
+
+        var settings = new UserSettingsControl(services, user);
+        YWindow.FromControl(settings).Show();
+        var delete = UI.Field<Button>(settings, "_deleteUser_B");
+        UI.Answer(delete.PerformClick, "Yes", "No");
+        Assert.True(File.Exists(store));
+
+        UI.Answer(delete.PerformClick, "Yes", "Yes");
+        Assert.False(File.Exists(store));
+        Assert.False(services.Window.Visible);
+    }
+
+    [Fact]
+    public void GeneratedPasswordsHaveTheChosenLengthAndKindsAndFillTheServicesPasswordBox()
+    {
+        var generator = new GeneratePasswordControl(true);
+        Assert.Equal(20, generator.Password.Length);
+        Assert.Contains(generator.Password, char.IsDigit);
+        Assert.Contains(generator.Password, char.IsUpper);
+        UI.Field<NumericUpDown>(generator, "_length_NUD").Value = 8;
+        Assert.Equal(8, generator.Password.Length);
+
+        string? result = "";
+        UI.Answer(() => result = GeneratePasswordControl.ShowGeneratePasswordForm(false), "Close");
+        Assert.Null(result);
+
+        CreateUser("first");
+        var services = LogIn(StartLogin(), "first");
+        UI.Answer(() => UI.Call(services, "_generateRandomPasswordToolStripMenuItem_Click", null, EventArgs.Empty), "Use");
+        Assert.Equal(20, UI.Field<YPrivateTextBox>(services, "_password_PTB").Text.Length);
+    }
+
+    [Fact]
+    public void AboutDialogNamesTheProgram()
+    {
+        var seen = UI.Answer(() => AboutControl.ShowAboutDialog(), "OK");
+        Assert.StartsWith(MainControl.AppTitle + " - About", seen.Single());
+    }
+}
