@@ -18,6 +18,34 @@ public static class UI
         Directory.CreateDirectory(home);
         Environment.CurrentDirectory = home;
         Home = home;
+        _watchdog = new System.Threading.Timer(_ => _closeForgottenDialogs(), null, 5000, 5000);
+    }
+
+    private static readonly System.Threading.Timer _watchdog;
+    private static readonly Dictionary<Form, DateTime> _modalSince = new();
+
+    /// <summary>
+    /// Closes a dialog that no test answers within 10 s, so a forgotten one fails its test
+    /// instead of hanging the run.
+    /// </summary>
+    private static void _closeForgottenDialogs()
+    {
+        try
+        {
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToArray())
+            {
+                if (!_modalSince.ContainsKey(form))
+                    _modalSince[form] = DateTime.Now;
+                else if (DateTime.Now - _modalSince[form] > TimeSpan.FromSeconds(10))
+                {
+                    Console.Error.WriteLine("Unanswered dialog closed: " + form.Text + ": " + _text(form));
+                    form.BeginInvoke(new Action(form.Close));
+                }
+            }
+        }
+        catch (InvalidOperationException)
+        {
+        }
     }
 
     public static string Home { get; }
@@ -62,7 +90,8 @@ public static class UI
             if (box == null || pending.Count == 0) return;
             var wanted = pending.Dequeue();
             seen.Add(box.Text + ": " + _text(box));
-            var button = _all(box).OfType<Button>().First(x => x.Text.Replace("&", "") == wanted);
+            var button = _all(box).OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == wanted)
+                ?? throw new InvalidOperationException($"No '{wanted}' in {seen.Last()}");
             button.PerformClick();
         };
         timer.Start();

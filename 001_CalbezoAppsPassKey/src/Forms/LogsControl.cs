@@ -49,6 +49,15 @@ public class LogsControl : UserControl, IYWindow
         ForeColor = Color.White;
         Size = new Size(500, 300);
         Text = MainControl.AppTitle + " - Logs";
+        // Events are logged from many places, so the shown list follows the logs while visible.
+        var refresh = new System.Windows.Forms.Timer { Interval = 500 };
+        refresh.Tick += (s, e) =>
+        {
+            if (Visible && _selectedUser?.UserLogs?.Logs.Count != _logs_LB.Items.Count)
+                _fill();
+        };
+        refresh.Start();
+        Disposed += (s, e) => refresh.Dispose();
     }
 
     public void SetUser(User? user)

@@ -16,7 +16,9 @@ public abstract class PassKeyTest : IDisposable
 
     protected PassKeyTest()
     {
+        // The store folder, which MainControl makes when the program starts.
         _ = UI.Home;
+        Directory.CreateDirectory(MainControl.DatabaseDirectory);
     }
 
     private readonly List<Form> _windows = [];
@@ -25,6 +27,8 @@ public abstract class PassKeyTest : IDisposable
     {
         foreach (var window in _windows)
             window.Dispose();
+        // The program has one services window; each test makes its own, so their hot key handlers go.
+        typeof(YHotKeyManager).GetField(nameof(YHotKeyManager.HotKeyPressed), System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)!.SetValue(null, null);
     }
 
     protected MainControl StartLogin(params string[] args)

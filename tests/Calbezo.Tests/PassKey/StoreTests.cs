@@ -16,7 +16,6 @@ public class StoreTests : PassKeyTest
         var user = new User { HashedPasswords = [Username, "p1".GetSlowCalbezoHash(MainControl.GlobalTimeFactor)], QrCodeDuration = 2500, Passwords = ["p1"] };
         var account = new Account { Label = "Work", Username = "me@example.org", Password = "s3cret", LastUpdate = new DateTime(2024, 5, 1) };
         user.Services.Add(new Service { ServiceName = "Mail", ServiceUrl = "https://mail.example.org", Accounts = [account] });
-        Directory.CreateDirectory(MainControl.DatabaseDirectory);
         user.Save();
 
         var loaded = LoadUser("p1");
@@ -33,7 +32,6 @@ public class StoreTests : PassKeyTest
     [Fact]
     public void LogsAreKeptAcrossAReloadAndOnlyTheSessionsOnesAreCurrent()
     {
-        Directory.CreateDirectory(MainControl.DatabaseDirectory);
         var logs = new UserLogs(Username, "key");
         logs.AddLog("u", "Attempt to login with 1 passwords");
         logs.AddLog("u", "Login timeout reached with saving changes");

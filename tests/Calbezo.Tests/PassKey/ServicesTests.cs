@@ -1,0 +1,294 @@
+using Calbezo.Apps.PassKey.Database;
+using Calbezo.Apps.PassKey.Forms;
+using Calbezo.Common.Forms;
+using Xunit;
+
+namespace Calbezo.Tests.PassKey;
+
+/// <summary>
+/// The services window of a logged-in user, as MainControl opens it.
+/// </summary>
+public class ServicesTests : PassKeyTest
+{
+    private readonly MainControl _login;
+    private readonly UserServicesControl _services;
+
+    public ServicesTests()
+    {
+        CreateUser("first");
+        _login = StartLogin();
+        _services = LogIn(_login, "first");
+    }
+
+    private User _user => UI.Field<User>(_services, "_selectedUser");
+
+    private T _field<T>(string name) => UI.Field<T>(_services, name);
+
+    private void _set(string box, string text) => _field<Control>(box).Text = text;
+
+    private List<string> _save(params string[] answers) => UI.Answer(_field<ToolStripMenuItem>("saveToolStripMenuItem").PerformClick, answers.Length == 0 ? ["OK"] : answers);
+
+    private string[] _listed(string list) => _field<ListBox>(list).Items.Cast<object>().Skip(1).Select(x => x.ToString()!).ToArray();
+
+    private void _select(string list, string item, params string[] answers) =>
+        UI.Answer(() => _field<ListBox>(list).SelectedIndex = _field<ListBox>(list).Items.Cast<object>().Select(x => x.ToString()).ToList().IndexOf(item), answers);
+
+    private void _addService(string name, string username, string password, string label = "")
+    {
+        _select("_services_LB", "+ New Service");
+        _set("_serviceName_TB", name);
+        _set("_serviceUrl_TB", "https://" + name.ToLower() + ".example.org");
+        _set("_accountLabel_TB", label);
+        _set("_username_TB", username);
+        _set("_password_PTB", password);
+        _save();
+    }
+
+    private void _addAccount(string label, string username, string password)
+    {
+        _select("_accounts_LB", "+ New Account");
+        _set("_accountLabel_TB", label);
+        _set("_username_TB", username);
+        _set("_password_PTB", password);
+        _save();
+    }
+
+    private string[] _logs() => LoadLogs().Logs.Select(x => x.LogMessage).ToArray();
+
+    [Fact]
+    public void ServicesAndAccountsAreAddedEditedAndKeptAfterLoggingInAgain()
+    {
+        _addService("Mail", "me@example.org", "pass-1", "Work");
+        Assert.Equal(["Mail"], _listed("_services_LB"));
+        Assert.Equal(["Work (me@example.org)"], _listed("_accounts_LB"));
+
+        _set("_serviceNotes_TB", "the mail");
+        _set("_password_PTB", "pass-2");
+        _set("_phoneNumber_TB", "+33 1");
+        _save();
+
+        _services.TryToLogout();
+        var services = LogIn(_login, "first");
+        var service = Assert.Single(UI.Field<User>(services, "_selectedUser").Services);
+        Assert.Equal(("Mail", "https://mail.example.org", "the mail"), (service.ServiceName, service.ServiceUrl, service.ServiceNotes));
+        var account = Assert.Single(service.Accounts);
+        Assert.Equal(("Work", "me@example.org", "pass-2", "+33 1"), (account.Label, account.Username, account.Password, account.PhoneNumber));
+        Assert.Contains("Service added", _logs());
+        Assert.Contains("Account Password changed", _logs());
+    }
+
+    [Fact]
+    public void BlankCredentialsDuplicateServicesAndDuplicateUsernamesAreRefused()
+    {
+        _addService("Mail", "me", "p");
+
+        // A refused account is followed by the unsaved-changes prompt, as the service is reloaded.
+        _select("_accounts_LB", "+ New Account");
+        _set("_username_TB", "me");
+        _set("_password_PTB", "q");
+        Assert.StartsWith("Error: The 'me' username already exists on this Service.", _save("OK", "No", "OK")[0]);
+
+        _select("_accounts_LB", "+ New Account");
+        _set("_accountLabel_TB", "second");
+        Assert.StartsWith("Error: Account username and password cannot be empty.", _save("OK", "No", "OK")[0]);
+        Assert.Single(_user.Services.Single().Accounts);
+
+        _select("_services_LB", "+ New Service");
+        _set("_serviceName_TB", "MAIL");
+        Assert.StartsWith("Error: The service named MAIL already exists.", _save("OK", "OK")[0]);
+        Assert.Single(_user.Services);
+    }
+
+    [Fact]
+    public void SwitchingWithUnsavedEditsAsksToSave()
+    {
+        _addService("Bank", "b", "p");
+        _addService("Mail", "m", "p");
+
+        _set("_serviceNotes_TB", "kept");
+        _select("_services_LB", "Bank", "Cancel");
+        Assert.Equal("Mail", _field<ListBox>("_services_LB").SelectedItem?.ToString());
+
+        _select("_services_LB", "Bank", "Yes", "OK");
+        Assert.Equal("kept", _user.Services.Single(x => x.ServiceName == "Mail").ServiceNotes);
+
+        // Saving selects the saved service again.
+        Assert.Equal("Mail", _field<ListBox>("_services_LB").SelectedItem?.ToString());
+        _select("_services_LB", "Bank");
+        _set("_serviceNotes_TB", "dropped");
+        _select("_services_LB", "Mail", "No");
+        Assert.Equal("", _user.Services.Single(x => x.ServiceName == "Bank").ServiceNotes);
+        Assert.Equal("kept", _field<Control>("_serviceNotes_TB").Text);
+    }
+
+    [Fact]
+    public void DeletionsAreConfirmedSavedAtOnceAndLoggedOnTheNextSave()
+    {
+        _addService("Mail", "me", "p");
+        _addAccount("", "other", "q");
+        _select("_accounts_LB", "me");
+
+        UI.Answer(_field<Button>("_deleteAccount_B").PerformClick, "No");
+        Assert.Equal(2, _user.Services.Single().Accounts.Count);
+        UI.Answer(_field<Button>("_deleteAccount_B").PerformClick, "Yes");
+        Assert.Equal(["other"], LoadUser("first").Services.Single().Accounts.Select(x => x.Username));
+        Assert.DoesNotContain(_logs(), x => x.Contains("removed"));
+        _save();
+        Assert.Contains("Account 'me' from Service 'Mail' removed", _logs());
+
+        UI.Answer(_field<Button>("_deleteService_B").PerformClick, "Yes");
+        Assert.Empty(LoadUser("first").Services);
+        _save();
+        Assert.Contains("Service 'Mail' removed", _logs());
+    }
+
+    [Fact]
+    public void FiltersNarrowTheListsAndClearResetsThem()
+    {
+        _addService("Mail", "me@mail.org", "p", "Work");
+        _addAccount("Home", "home@mail.org", "q");
+        _addService("Bank", "12345", "r");
+
+        _set("_serviceFilter_TB", "ma");
+        Assert.Equal(["Mail"], _listed("_services_LB"));
+        Assert.Equal(["Home (home@mail.org)", "Work (me@mail.org)"], _listed("_accounts_LB"));
+
+        _set("_identifiantFilter_TB", "home");
+        Assert.Equal(["Home (home@mail.org)"], _listed("_accounts_LB"));
+
+        _set("_serviceFilter_TB", "");
+        _set("_identifiantFilter_TB", "");
+        _set("_textFilter_TB", "work");
+        Assert.Equal(["Mail"], _listed("_services_LB"));
+        Assert.Equal(["Work (me@mail.org)"], _listed("_accounts_LB"));
+
+        _field<Button>("_clear_B").PerformClick();
+        Assert.Equal(["Bank", "Mail"], _listed("_services_LB"));
+        Assert.Equal("", _field<Control>("_textFilter_TB").Text);
+    }
+
+    [Fact]
+    public void CopiedPasswordsAreClearedFromTheClipboardAfterTheUsersTimeout()
+    {
+        _user.CleaningClipboardTimeout = 1;
+        _addService("Mail", "me", "the-password");
+
+        _field<Button>("_copy_B").PerformClick();
+        Assert.Equal("the-password", Clipboard.GetText());
+        Assert.Contains("Password copied", _logs());
+
+        UI.Call(_services, "_timeoutTimer_Tick", null, EventArgs.Empty);
+        Assert.Equal("the-password", Clipboard.GetText());
+        Thread.Sleep(1100);
+        UI.Call(_services, "_timeoutTimer_Tick", null, EventArgs.Empty);
+        Assert.Equal("", Clipboard.GetText());
+    }
+
+    [Fact]
+    public void OpenUrlHandsTheServiceUrlToTheDesktopOpener()
+    {
+        var bin = Path.Combine(UI.Home, "bin");
+        Directory.CreateDirectory(bin);
+        var opened = Path.Combine(UI.Home, "opened.txt");
+        File.WriteAllText(Path.Combine(bin, "xdg-open"), $"#!/bin/sh\necho \"$@\" > '{opened}'\n");
+        System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+        var path = Environment.GetEnvironmentVariable("PATH");
+        Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+        try
+        {
+            _addService("Mail", "me", "p");
+            _field<Button>("_openUrl_B").PerformClick();
+            UI.Pump(() => File.Exists(opened));
+            Assert.Equal("https://mail.example.org", File.ReadAllText(opened).Trim());
+            Assert.Contains("Service URL opened", _logs());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+        }
+    }
+
+    [Fact]
+    public void QrCodesShowForTheSetDurationOrSayTheFeatureIsOff()
+    {
+        _addService("Mail", "me", "p");
+        Assert.Equal(["Feature deactivated: The QrCode feature is deactivated.\nYou can enable it, set the QrCode duration upper than 0 in your User Settings."],
+            UI.Answer(_field<Button>("_passwordQrCode_B").PerformClick, "OK"));
+
+        _user.QrCodeDuration = 300;
+        var started = DateTime.Now;
+        _field<Button>("_usernameQrCode_B").PerformClick();
+        Assert.InRange((DateTime.Now - started).TotalMilliseconds, 250, 5000);
+        Assert.Contains("Username QrCode shown", _logs());
+    }
+
+    [Fact]
+    public void HotKeysTypeTheUsernameAndThePasswordIntoTheFocusedBox()
+    {
+        _addService("Mail", "the-user", "the-pass");
+        var target = _field<RichTextBox>("_accountNotes_TB");
+        _services.Window.Activate();
+        // After a save the window puts the focus on the service filter half a second later.
+        var settled = DateTime.Now.AddMilliseconds(700);
+        UI.Pump(() => DateTime.Now > settled && target.Focus() && target.Focused);
+
+        SendKeys.SendWait("^+L");
+        UI.Pump(() => target.Text == "the-user");
+        SendKeys.SendWait("^+P");
+        UI.Pump(() => target.Text == "the-userthe-pass");
+        Assert.Contains("Username copied", _logs());
+        Assert.Contains("Password copied", _logs());
+    }
+
+    [Fact]
+    public void DuplicatedAndExpiredPasswordsAreWarnedAndRightClickGoesToTheAccount()
+    {
+        _addService("Bank", "b", "same");
+        _addService("Mail", "m", "same");
+        var menu = _field<ToolStripMenuItem>("showWarningsToolStripMenuItem");
+        Assert.Equal("Show 1 warnings", menu.Text);
+
+        _user.PasswordsTimeout = 1;
+        _user.Services.Single(x => x.ServiceName == "Bank").Accounts.Single().LastUpdate = DateTime.Now.AddMonths(-2);
+        UI.Answer(() => _services.SetUser(_user), "No");
+        Assert.Equal("Show 2 warnings", menu.Text);
+
+        var warnings = _field<WarningsControl>("_warningsControl");
+        var expired = UI.Field<ListBox>(warnings, "_expiredPasswords_LB");
+        Assert.Single(expired.Items);
+        expired.SelectedIndex = 0;
+        UI.Raise(expired, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
+        Assert.Equal("Bank", _field<ListBox>("_services_LB").SelectedItem?.ToString());
+        Assert.Equal("b", _field<ListBox>("_accounts_LB").SelectedItem?.ToString());
+    }
+
+    [Fact]
+    public void TheLogsWindowListsTheNewestEvents()
+    {
+        _field<ToolStripMenuItem>("showLogsToolStripMenuItem").PerformClick();
+        var list = UI.Field<ListBox>(_field<LogsControl>("_logsControl"), "_logs_LB");
+        Assert.Equal("Attempt to login successfully", list.Items[0].ToString()!.Substring(21));
+
+        _addService("Mail", "me", "p");
+        _field<Button>("_copy_B").PerformClick();
+        UI.Pump(() => list.Items[0].ToString()!.EndsWith("Password copied"));
+    }
+
+    [Fact]
+    public void IdleTimeoutAsksToSaveWithoutCancelThenReturnsToTheLoginWindow()
+    {
+        _user.LogoutTimeout = 1;
+        _addService("Mail", "me", "p");
+        _set("_serviceNotes_TB", "unsaved");
+        UI.Field<DateTime>(_services, "_lastActionTime");
+        typeof(UserServicesControl).GetField("_lastActionTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
+            .SetValue(_services, DateTime.Now.AddMinutes(-2));
+
+        var asked = UI.Answer(() => UI.Call(_services, "_timeoutTimer_Tick", null, EventArgs.Empty), "No");
+        Assert.StartsWith("Warning: Some informations have been changed without saving.", asked.Single());
+        Assert.True(_login.Window.Visible);
+        Assert.False(_services.Window.Visible);
+        Assert.Contains("Login timeout reached without saving changes", _logs());
+        Assert.Empty(LoadUser("first").Services.Single().ServiceNotes);
+    }
+}
