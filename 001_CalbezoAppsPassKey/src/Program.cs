@@ -22,6 +22,14 @@ namespace Calbezo.Apps.PassKey
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
+            // "--migrate" first opens the database migration tool, then the login window.
+            if (args.FirstOrDefault() == "--migrate")
+            {
+                Directory.CreateDirectory(MainControl.DatabaseDirectory);
+                DatabaseMigrationToolControl.ShowDatabaseMigrationToolDialog();
+                args = args.Skip(1).ToArray();
+            }
+
             Application.Run(YWindow.FromControl(new MainControl(args)));
 
         }

@@ -219,12 +219,11 @@ namespace Calbezo.Apps.PassKey.src.Forms
 
                 if (_userLogs is null) _userLogs = new(_username.GetCalbezoHash(), _username.GetCalbezoHash().GetSlowCalbezoHash(MainControl.GlobalTimeFactor));
                 Log? log = _userLogs.GetCurrentMigrationLog(username.GetCalbezoHash());
-                // A successful load still counts as failed without a current migration log. In
-                // this file such a log is only written by the wrong-password branch below.
+                // A successful load with no attempt logged yet in this session adds the migration
+                // log that the caller then marks as done, as the login does.
                 if (log is null)
                 {
-                    YUserInteract.Alert("No migrate database log found for the current session.\nDatabase file : " + username.GetCalbezoHash() + ".pkl", "Error");
-                    return null;
+                    _userLogs.AddLog(username.GetCalbezoHash(), $"Attempt to migrate database with {passwords.Length} passwords");
                 }
 
                 return user;
