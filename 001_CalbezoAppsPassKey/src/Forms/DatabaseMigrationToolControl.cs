@@ -195,9 +195,13 @@ namespace Calbezo.Apps.PassKey.src.Forms
             if (_oldVersion_CB.SelectedIndex == 0)
             {
                 // Loaded with the username hash as both name and key, then given the same password
-                // a newly created log set receives.
-                UserLogs userLogs = UserLogs.Load(username.GetCalbezoHash(), username.GetCalbezoHash());
-                userLogs.Password = _username.GetCalbezoHash().GetSlowCalbezoHash(MainControl.GlobalTimeFactor);
+                // a newly created log set receives. A logged attempt has already saved the logs
+                // under that password, so they open with it then.
+                string password = _username.GetCalbezoHash().GetSlowCalbezoHash(MainControl.GlobalTimeFactor);
+                UserLogs userLogs;
+                try { userLogs = UserLogs.Load(username.GetCalbezoHash(), username.GetCalbezoHash()); }
+                catch (YSecurityErrorException) { return UserLogs.Load(username.GetCalbezoHash(), password); }
+                userLogs.Password = password;
                 return userLogs;
             }
 

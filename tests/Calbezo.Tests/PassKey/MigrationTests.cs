@@ -55,7 +55,7 @@ public class MigrationTests : PassKeyTest
     }
 
     [Fact]
-    public void AWrongPasswordIsRefusedAndTheAttemptLogged()
+    public void AWrongPasswordIsRefusedAndLoggedAndEscapeLetsTheUserTryAgain()
     {
         _makeOldStore("first");
         var tool = _startTool();
@@ -64,5 +64,12 @@ public class MigrationTests : PassKeyTest
 
         Assert.Equal("Attempt to migrate database with 1 passwords", LoadLogs().Logs.Last().LogMessage);
         Assert.Throws<YSecurityErrorException>(() => LoadUser("first"));
+
+        // Escape, then the username and the right password: the logs saved by the attempt open again.
+        UI.Raise(UI.Field<YPrivateTextBox>(tool, "_private_PTB"), "OnKeyUp", new KeyEventArgs(Keys.Escape));
+        _type(tool, Username);
+        _type(tool, "first", "OK");
+        Assert.Equal(["Old event", "Attempt to migrate database unsuccessfully with 1 passwords"], LoadLogs().Logs.Take(2).Select(x => x.LogMessage));
+        LoadUser("first");
     }
 }
