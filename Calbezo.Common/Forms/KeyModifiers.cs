@@ -7,18 +7,14 @@ public enum KeyModifiers
     Alt = 1,
     Control = 2,
     Shift = 4,
-    Windows = 8,
 }
 
 public class YHotKeyEventArgs : EventArgs
 {
-    public YHotKeyEventArgs(Keys key, KeyModifiers modifiers)
+    public YHotKeyEventArgs(Keys key)
     {
         Key = key;
-        Modifiers = modifiers;
     }
 
     public Keys Key { get; }
-
-    public KeyModifiers Modifiers { get; }
 }

@@ -38,7 +38,7 @@ public static class YHotKeyManager
     {
         if (!_hotKeys.ContainsValue((key, modifiers)))
             return false;
-        HotKeyPressed?.Invoke(null, new YHotKeyEventArgs(key, modifiers));
+        HotKeyPressed?.Invoke(null, new YHotKeyEventArgs(key));
         return true;
     }
 

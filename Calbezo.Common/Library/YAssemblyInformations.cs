@@ -9,21 +9,20 @@ namespace Calbezo.Common.Library;
 public static class YAssemblyInformations
 {
     /// <summary>
-    /// ExecutingAssembly is the assembly that makes the call, EntryAssembly the program that was started.
+    /// ExecutingAssembly is the assembly that makes the call.
     /// </summary>
     public enum YTargetAssembly
     {
         ExecutingAssembly,
-        EntryAssembly,
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static Version GetAssemblyVersion(YTargetAssembly target = YTargetAssembly.ExecutingAssembly) =>
-        _getAssembly(target, Assembly.GetCallingAssembly()).GetName().Version ?? new Version();
+        Assembly.GetCallingAssembly().GetName().Version ?? new Version();
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetAssemblyDirectory(YTargetAssembly target = YTargetAssembly.ExecutingAssembly) =>
-        Path.GetDirectoryName(Path.GetFullPath(_getAssembly(target, Assembly.GetCallingAssembly()).Location)) ?? ".";
+        Path.GetDirectoryName(Path.GetFullPath(Assembly.GetCallingAssembly().Location)) ?? ".";
 
     /// <summary>
     /// The product name of the calling assembly followed by its version, as "Product - v1.2.3".
@@ -44,7 +43,4 @@ public static class YAssemblyInformations
         int[] parts = [version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0)];
         return string.Join(".", parts.Take((int)format));
     }
-
-    private static Assembly _getAssembly(YTargetAssembly target, Assembly caller) =>
-        target == YTargetAssembly.EntryAssembly ? Assembly.GetEntryAssembly() ?? caller : caller;
 }

@@ -11,6 +11,7 @@ public class YConfigurationProvider<TKey>
     where TKey : notnull
 {
     private readonly Dictionary<string, JToken> _configurations;
+    private readonly string _filePath;
 
     /// <summary>
     /// An empty directory is "Calbezo/&lt;program name&gt;" under the application-data folder and an
@@ -23,14 +24,12 @@ public class YConfigurationProvider<TKey>
                 (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(TKey).Assembly).Location));
         if (fileName.IsNullOrWhiteSpace())
             fileName = "settings.json";
-        FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), directory, fileName);
+        _filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), directory, fileName);
 
-        _configurations = File.Exists(FilePath)
-            ? JsonConvert.DeserializeObject<Dictionary<string, JToken>>(File.ReadAllText(FilePath)) ?? new()
+        _configurations = File.Exists(_filePath)
+            ? JsonConvert.DeserializeObject<Dictionary<string, JToken>>(File.ReadAllText(_filePath)) ?? new()
             : new();
     }
-
-    public string FilePath { get; }
 
     public bool HasConfiguration(TKey key) => _configurations.ContainsKey(key.ToString()!);
 
@@ -40,7 +39,7 @@ public class YConfigurationProvider<TKey>
     public void SetConfiguration(TKey key, object? value)
     {
         _configurations[key.ToString()!] = value is null ? JValue.CreateNull() : JToken.FromObject(value);
-        Directory.CreateDirectory(Path.GetDirectoryName(FilePath)!);
-        File.WriteAllText(FilePath, JsonConvert.SerializeObject(_configurations, Formatting.Indented));
+        Directory.CreateDirectory(Path.GetDirectoryName(_filePath)!);
+        File.WriteAllText(_filePath, JsonConvert.SerializeObject(_configurations, Formatting.Indented));
     }
 }

@@ -13,10 +13,8 @@ public class YException : Exception
     public YException(string message, int code = 0)
         : base(message)
     {
-        Code = code;
+        HResult = code;
     }
-
-    public int Code { get; }
 
     public void Handle() => ((Exception)this).Handle();
 }

@@ -1,12 +1,10 @@
 namespace Calbezo.Common.Library;
 
 /// <summary>
-/// How many parts of a version are written: Major "1", Minor "1.2", Release "1.2.3", Revision "1.2.3.4".
+/// How many parts of a version are written: Release "1.2.3", Revision "1.2.3.4".
 /// </summary>
 public enum YVersionFormat
 {
-    Major = 1,
-    Minor = 2,
     Release = 3,
     Revision = 4,
 }

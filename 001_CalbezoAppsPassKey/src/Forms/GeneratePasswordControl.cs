@@ -53,15 +53,15 @@ public class GeneratePasswordControl : UserControl, IYWindow
         var use = new Button { Text = "Use", FlatStyle = FlatStyle.Flat, Location = new Point(196, 96), Width = 75, DialogResult = DialogResult.OK, Visible = usePassword };
         var close = new Button { Text = usePassword ? "Cancel" : "Close", FlatStyle = FlatStyle.Flat, Location = new Point(277, 96), Width = 75, DialogResult = DialogResult.Cancel };
         Controls.AddRange([generate, use, close]);
-        generate.Click += (s, e) => Generate();
-        _length_NUD.ValueChanged += (s, e) => Generate();
+        generate.Click += (s, e) => _generate();
+        _length_NUD.ValueChanged += (s, e) => _generate();
         foreach (var set in _sets_CKB)
-            set.CheckedChanged += (s, e) => Generate();
+            set.CheckedChanged += (s, e) => _generate();
         HandleCreated += (s, e) => Window.CancelButton = close;
-        Generate();
+        _generate();
     }
 
-    public void Generate()
+    private void _generate()
     {
         var sets = _characterSets.Where((_, i) => _sets_CKB[i].Checked).ToArray();
         if (sets.Length == 0)
