@@ -118,7 +118,6 @@ public class YPrivateTextBox : TextBox
         {
             _useDarkIcon = value;
             _eye.ForeColor = value ? Color.Gainsboro : Color.DimGray;
-            _eye.BackColor = BackColor;
         }
     }
 

@@ -280,7 +280,6 @@ public class ServicesTests : PassKeyTest
         _user.LogoutTimeout = 1;
         _addService("Mail", "me", "p");
         _set("_serviceNotes_TB", "unsaved");
-        UI.Field<DateTime>(_services, "_lastActionTime");
         typeof(UserServicesControl).GetField("_lastActionTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
             .SetValue(_services, DateTime.Now.AddMinutes(-2));
 
