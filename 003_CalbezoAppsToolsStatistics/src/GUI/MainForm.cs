@@ -1,3 +1,4 @@
+using System.Globalization;
 using Calbezo.Apps.Tools.Statistics.Model;
 using Calbezo.Common.Forms;
 using Calbezo.Common.Library;
@@ -19,6 +20,10 @@ public partial class MainForm : Form
     {
         InitializeComponent();
         Text = YAssemblyInformations.GetAppTitle(YVersionFormat.Release);
+        // Mono takes a menu item's shortcut only when the item is added with it, and the designer
+        // sets Ctrl+O after adding Open: adding it again lets Ctrl+O answer.
+        menuStrip1.Items.Remove(openToolStripMenuItem);
+        menuStrip1.Items.Insert(0, openToolStripMenuItem);
 
         _configurationProvider = new("", "");
         // A missing or null stored list falls back to an empty one.
@@ -35,6 +40,10 @@ public partial class MainForm : Form
     {
         // Each sync stores the list before rebuilding the menu.
         _configurationProvider.SetConfiguration(Config.RecentFiles, _recentFiles);
+        // Mono still answers the shortcut of an item taken out of the menu, so the old items give
+        // theirs up first.
+        foreach (ToolStripMenuItem item in recentFilesToolStripMenuItem.DropDownItems)
+            item.ShortcutKeys = Keys.None;
         recentFilesToolStripMenuItem.DropDownItems.Clear();
         for (var i = 0; i < _recentFiles.Count; i++)
         {
@@ -106,13 +115,6 @@ public partial class MainForm : Form
             return;
         }
 
-        Text = YAssemblyInformations.GetAppTitle(YVersionFormat.Release) + " - " + Path.GetFileName(csvFile);
-
-        // Moves the path to the front of the list.
-        _recentFiles.Remove(csvFile);
-        _recentFiles.Insert(0, csvFile);
-        _syncRecentFiles();
-
         // In the header, the first cell names the label column and the rest name the categories.
         var categories = lines[0].SplitNotNull(',');
         // The header ends up last after Reverse and is dropped by SkipLast, so rows are processed
@@ -138,11 +140,23 @@ public partial class MainForm : Form
             {
                 if (i >= maxByItemByCategory.Count)
                     maxByItemByCategory.Add(new());
-                // double.Parse uses the current culture. A non-numeric cell throws here, outside
-                // the try above, after the title and recent files have already changed.
-                maxByItemByCategory[i].Add(double.Parse(statistics[i]));
+                // A comma-separated file can only hold a decimal point, whatever the culture. A
+                // non-numeric cell ends like an unreadable file, before any state changes.
+                if (!double.TryParse(statistics[i], NumberStyles.Float, CultureInfo.InvariantCulture, out var value))
+                {
+                    YUserInteract.Alert($"'{statistics[i]}' is not a number.", "Error", MessageBoxButtons.OK);
+                    return;
+                }
+                maxByItemByCategory[i].Add(value);
             }
         }
+
+        Text = YAssemblyInformations.GetAppTitle(YVersionFormat.Release) + " - " + Path.GetFileName(csvFile);
+
+        // Moves the path to the front of the list.
+        _recentFiles.Remove(csvFile);
+        _recentFiles.Insert(0, csvFile);
+        _syncRecentFiles();
 
         // Cleared first, because Add rejects sets whose count differs from existing views.
         statisticSetContainer_SSC.Clear();

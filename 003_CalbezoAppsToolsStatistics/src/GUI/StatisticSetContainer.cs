@@ -29,6 +29,8 @@ public partial class StatisticSetContainer : UserControl
     /// </summary>
     private void _entriesPerPage_NUD_ValueChanged(object? sender = null, EventArgs? e = null)
     {
+        // The views show the first page of the new split, so the page number goes back to 1.
+        page_NUD.Value = 1;
         foreach (var item in _staticticSetViews)
             item.LoadGraphs();
         _updatePages();
@@ -119,10 +121,10 @@ public partial class StatisticSetContainer : UserControl
     /// </summary>
     private void _updatePages()
     {
-        // Integer division plus one. For example, 10000 entries at 4000 per page gives 10000 /
-        // 4000 + 1 = 3 pages.
+        // Division rounded up. For example, 10000 entries at 4000 per page gives 3 pages, and 12
+        // entries at 4 per page gives 3.
         page_NUD.Maximum = _staticticSetViews.Any()
-            ? _staticticSetViews.First().StatisticSet.Count / EntriesPerPage + 1
+            ? (_staticticSetViews.First().StatisticSet.Count + EntriesPerPage - 1) / EntriesPerPage
             : 1;
         // The blank run leaves room for page_NUD, which sits over the label.
         page_L.Text = $"Page                       of {page_NUD.Maximum}";

@@ -70,10 +70,12 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
         {
             // The first page is computed and shown before the rest, so the graph appears without
             // waiting for every page.
+            var earlierGraphs = StatisticSet.Graphs.ToArray();
             StatisticSet.ComputeFirstGraph(this._statisticSetContainer.EntriesPerPage);
             // The view may not have its window yet when this runs, so the call goes through the
-            // container, which is already shown.
-            this._statisticSetContainer.Invoke(() => { this.SetGraph(); });
+            // container, which is already shown. The earlier pages are disposed there, once the
+            // picture box no longer shows one of them.
+            this._statisticSetContainer.Invoke(() => { this.SetGraph(); Array.ForEach(earlierGraphs, x => x.Dispose()); });
             StatisticSet.ComputeOtherGraphs(this._statisticSetContainer.EntriesPerPage);
         }
 

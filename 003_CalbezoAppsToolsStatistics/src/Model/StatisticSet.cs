@@ -77,14 +77,12 @@ namespace Calbezo.Apps.Tools.Statistics.Model
         public List<Bitmap> Graphs { get; private set; }
 
         /// <summary>
-        /// Disposes and drops every earlier page before drawing the first, so it must run before
-        /// ComputeOtherGraphs.
+        /// Starts a new list of pages with the first, so it must run before ComputeOtherGraphs; the
+        /// earlier list stays whole for whoever still shows one of its pages.
         /// </summary>
         public void ComputeFirstGraph(int entriesPerPage)
         {
-            Graphs.ForEach(x => x.Dispose());
-            Graphs.Clear();
-            Graphs.Add(_getGraph(Values.Take(entriesPerPage).ToArray()));
+            Graphs = [_getGraph(Values.Take(entriesPerPage).ToArray())];
         }
 
         /// <summary>

@@ -42,9 +42,16 @@ public class MainFormTests : IDisposable
     private void _waitForGraphs() =>
         UI.Pump(() => _views.All(x => UI.Field<PictureBox>(x, "graph_PB").Image != null));
 
+    /// <summary>
+    /// Hands a shortcut to the window as Mono's message loop does with a key press.
+    /// </summary>
+    private void _press(Keys keys) =>
+        UI.Call(_form, "ProcessCmdKey", Message.Create(_form.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero), keys);
+
     [Fact]
     public void OpenShowsOneViewPerCategoryWithItsStatistics()
     {
+        Assert.Equal(["Open Comma separated CSV file: "], UI.Answer(() => _press(Keys.Control | Keys.O), "Cancel"));
         var file = _sample();
         _open(file);
         _waitForGraphs();
@@ -88,16 +95,34 @@ public class MainFormTests : IDisposable
         var pageLabel = UI.Field<Label>(_container, "page_L");
         Assert.Equal(1, pageBox.Maximum);
 
-        UI.Field<NumericUpDown>(_container, "entriesPerPage_NUD").Value = 1000;
+        var entriesBox = UI.Field<NumericUpDown>(_container, "entriesPerPage_NUD");
+        var graph = UI.Field<PictureBox>(_views[0], "graph_PB");
+        entriesBox.Value = 1000;
         UI.Pump(() => _views.All(x => x.StatisticSet.Graphs.Count == 3));
         pageBox.Value = 3;
         Assert.Equal(3, pageBox.Maximum);
         Assert.EndsWith("of 3", pageLabel.Text);
         Assert.All(_views, x => Assert.Equal(500, UI.Field<PictureBox>(x, "graph_PB").Image.Width));
 
+        // A new split shows its first page and draws while it is computed; 2500 rows at 500 make 5 pages.
+        var earlier = _views[0].StatisticSet.Graphs.ToArray();
+        entriesBox.Value = 500;
+        var deadline = DateTime.Now.AddSeconds(10);
+        while (_views[0].StatisticSet.Graphs.FirstOrDefault() is not { } computed || earlier.Contains(computed))
+        {
+            Assert.True(DateTime.Now < deadline);
+            Thread.Sleep(1);
+        }
+        using (var canvas = new Bitmap(graph.Width, graph.Height))
+            graph.DrawToBitmap(canvas, new Rectangle(Point.Empty, canvas.Size));
+        UI.Pump(() => _views.All(x => x.StatisticSet.Graphs.Count == 5));
+        Assert.Equal(1, pageBox.Value);
+        Assert.EndsWith("of 5", pageLabel.Text);
+        Assert.Same(_views[0].StatisticSet.Graphs[0], graph.Image);
+
         pageBox.Value = 2;
-        UI.Raise(UI.Field<PictureBox>(_views[0], "graph_PB"), "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 50, 0));
-        Assert.Equal("N : r1490 - B : 8", _box(_views[1], "value_TB"));
+        UI.Raise(graph, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 50, 0));
+        Assert.Equal("N : r1990 - B : 1", _box(_views[1], "value_TB"));
 
         var first = UI.Field<Panel>(_views[0], "graphContainer_P");
         var second = UI.Field<Panel>(_views[1], "graphContainer_P");
@@ -124,10 +149,14 @@ public class MainFormTests : IDisposable
         items[9].PerformClick();
         Assert.EndsWith(Path.GetFileName(files[0]), restarted.Text);
         Assert.Equal(files[0], UI.Field<ToolStripMenuItem>(restarted, "recentFilesToolStripMenuItem").DropDownItems[0].Text);
+
+        // The menu was rebuilt at each open: Ctrl+2 opens the second file of the last list.
+        _press(Keys.Control | Keys.D2);
+        UI.Pump(() => _form.Text.EndsWith(Path.GetFileName(files[8])));
     }
 
     [Fact]
-    public void AnEmptyOrMissingFileShowsAnErrorAndChangesNothing()
+    public void AnEmptyFileOrANonNumericCellShowsAnErrorAndChangesNothing()
     {
         var good = _sample();
         _open(good);
@@ -135,10 +164,9 @@ public class MainFormTests : IDisposable
         var views = _views.ToArray();
 
         var alerts = UI.Answer(() => _open(_csv("", "   ")), "OK");
-        alerts.AddRange(UI.Answer(() => _open(Path.Combine(UI.Home, "missing.csv")), "OK"));
+        alerts.AddRange(UI.Answer(() => _open(_csv("Day,Apples,Pears", "d1,2,10", "d2,seven,20")), "OK"));
 
-        Assert.Equal("Error: File is empty.", alerts[0]);
-        Assert.StartsWith("Error: ", alerts[1]);
+        Assert.Equal(["Error: File is empty.", "Error: 'seven' is not a number."], alerts);
         Assert.Equal(title, _form.Text);
         Assert.Equal(views, _views);
         Assert.Equal(good, _recentMenu.DropDownItems[0].Text);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Calbezo.Apps.Tools.Statistics.GUI;
 using Calbezo.Apps.Tools.Statistics.Model;
 using Xunit;
@@ -45,14 +46,18 @@ public class StatisticSetTests
     public void RowsWhoseCellCountDiffersFromTheHeaderAreSkipped()
     {
         var file = Path.Combine(UI.Home, "skip.csv");
-        File.WriteAllLines(file, ["Day, A, B", "d1,1,2", "d2,3", "d3,5,6,7", "d4,,8", "d5,9,10"]);
+        File.WriteAllLines(file, ["Day, A, B", "d1,1,2", "d2,3", "d3,5,6,7", "d4,,8", "d5,9.5,10"]);
         using var form = new MainForm();
-        UI.Call(form, "_loadCsv", file);
+        // A decimal point whatever the culture: a comma would split the cell.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { UI.Call(form, "_loadCsv", file); }
+        finally { CultureInfo.CurrentCulture = culture; }
         var container = UI.Field<Calbezo.Apps.Tools.Statistics.src.GUI.StatisticSetContainer>(form, "statisticSetContainer_SSC");
         var sets = UI.Field<List<StatisticSetView>>(container, "_staticticSetViews").Select(x => x.StatisticSet).ToArray();
         Assert.Equal(["A", "B"], sets.Select(x => x.ValueName));
         Assert.Equal(["d5", "d1"], sets[0].Keys);
-        Assert.Equal([9.0, 1.0], sets[0].Values);
+        Assert.Equal([9.5, 1.0], sets[0].Values);
         Assert.Equal([10.0, 2.0], sets[1].Values);
     }
 }
