@@ -17,34 +17,58 @@ public static class UI
         var home = Path.Combine(Path.GetTempPath(), "calbezo-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(home);
         Environment.CurrentDirectory = home;
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
         Home = home;
-        _watchdog = new System.Threading.Timer(_ => _closeForgottenDialogs(), null, 5000, 5000);
+        _watchdog = new System.Threading.Timer(_ => _closeUnexpectedDialogs(), null, 1000, 1000);
     }
 
+    /// <summary>
+    /// Runs before any test builds a window, so that none reads or writes the user's settings.
+    /// </summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Start() => _ = Home;
+
     private static readonly System.Threading.Timer _watchdog;
-    private static readonly Dictionary<Form, DateTime> _modalSince = new();
+    private static readonly HashSet<Form> _seen = new();
+    private static readonly List<string> _unexpected = new();
+    private static bool _answering;
 
     /// <summary>
-    /// Closes a dialog that no test answers within 10 s, so a forgotten one fails its test
-    /// instead of hanging the run.
+    /// Closes a dialog still open a second after it showed while no Answer waited for one, so it
+    /// fails its test instead of hanging the run. A window that closes itself sooner, as a QR code
+    /// does, is let be.
     /// </summary>
-    private static void _closeForgottenDialogs()
+    private static void _closeUnexpectedDialogs()
     {
         try
         {
-            foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToArray())
-            {
-                if (!_modalSince.ContainsKey(form))
-                    _modalSince[form] = DateTime.Now;
-                else if (DateTime.Now - _modalSince[form] > TimeSpan.FromSeconds(10))
-                {
-                    Console.Error.WriteLine("Unanswered dialog closed: " + form.Text + ": " + _text(form));
-                    form.BeginInvoke(new Action(form.Close));
-                }
-            }
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToArray())
+                if (!_answering && !_seen.Add(form))
+                    form.BeginInvoke(new Action(() => _refuse(form)));
         }
         catch (InvalidOperationException)
         {
+        }
+    }
+
+    private static void _refuse(Form box)
+    {
+        if (box.IsDisposed || !box.Visible)
+            return;
+        _unexpected.Add(box.Text + ": " + _text(box));
+        box.Close();
+    }
+
+    /// <summary>
+    /// Fails a test during which a dialog opened that no Answer expected.
+    /// </summary>
+    public sealed class NoUnexpectedDialogAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest)
+        {
+            var unexpected = _unexpected.ToArray();
+            _unexpected.Clear();
+            Assert.Empty(unexpected);
         }
     }
 
@@ -77,7 +101,7 @@ public static class UI
 
     /// <summary>
     /// Answers each message box or dialog the action opens with the next button text given, in
-    /// order, and returns the texts of the boxes answered.
+    /// order, and returns the texts of the boxes answered; one more is closed and fails the test.
     /// </summary>
     public static List<string> Answer(Action action, params string[] buttons)
     {
@@ -86,8 +110,13 @@ public static class UI
         var timer = new System.Windows.Forms.Timer { Interval = 50 };
         timer.Tick += (s, e) =>
         {
-            var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
-            if (box == null || pending.Count == 0) return;
+            var box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
+            if (box == null) return;
+            if (pending.Count == 0)
+            {
+                _refuse(box);
+                return;
+            }
             var wanted = pending.Dequeue();
             seen.Add(box.Text + ": " + _text(box));
             var button = _all(box).OfType<Button>().FirstOrDefault(x => x.Text.Replace("&", "") == wanted)
@@ -95,8 +124,10 @@ public static class UI
             button.PerformClick();
         };
         timer.Start();
+        var outer = _answering;
+        _answering = true;
         try { action(); }
-        finally { timer.Stop(); timer.Dispose(); }
+        finally { timer.Stop(); timer.Dispose(); _answering = outer; }
         Assert.Empty(pending);
         return seen;
     }

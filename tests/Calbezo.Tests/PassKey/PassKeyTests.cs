@@ -10,6 +10,7 @@ namespace Calbezo.Tests.PassKey;
 /// Helpers that use the PassKey windows as Program joins them: the login window is a MainControl
 /// in a YWindow.
 /// </summary>
+[UI.NoUnexpectedDialog]
 public abstract class PassKeyTest : IDisposable
 {
     protected readonly string Username = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);

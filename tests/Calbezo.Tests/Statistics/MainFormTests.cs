@@ -7,6 +7,7 @@ namespace Calbezo.Tests.Statistics;
 /// <summary>
 /// The Statistics jobs, through MainForm as Program starts it.
 /// </summary>
+[UI.NoUnexpectedDialog]
 public class MainFormTests : IDisposable
 {
     private readonly MainForm _form = new();

@@ -8,6 +8,7 @@ namespace Calbezo.Tests.Statistics;
 /// <summary>
 /// The rules the Statistics views rest on.
 /// </summary>
+[UI.NoUnexpectedDialog]
 public class StatisticSetTests
 {
     private static StatisticSet _set(params double[] values) =>
