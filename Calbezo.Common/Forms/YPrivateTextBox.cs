@@ -27,7 +27,7 @@ public class YPrivateTextBox : TextBox
         HoldToShow,
         /// <summary>A click on the eye shows or masks the text.</summary>
         OnClick,
-        /// <summary>The eye shows the fifth and the last characters, never the whole text.</summary>
+        /// <summary>While held, the eye shows the fifth and the last characters, never the whole text.</summary>
         LastAndFifthCharacter,
     }
 
@@ -47,12 +47,12 @@ public class YPrivateTextBox : TextBox
         {
             if (ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.ShowOnPress)
                 _show(!_shown);
-            else if (ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.HoldToShow)
+            else if (ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.HoldToShow or YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter)
                 _show(true);
         };
         _eye.MouseUp += (s, e) =>
         {
-            if (ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.HoldToShow)
+            if (ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.HoldToShow or YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter)
                 _show(false);
         };
         _eye.Click += (s, e) =>
@@ -166,7 +166,8 @@ public class YPrivateTextBox : TextBox
     private void _updateDisplay()
     {
         var offFocus = !_hasFocus;
-        var mask = _shown ? '\0' : _passwordChar;
+        var fifthAndLast = ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter;
+        var mask = _shown && !fifthAndLast ? '\0' : _passwordChar;
         if (offFocus && OffFocusDisplayBehavior is YPrivateTextBoxOffFocusDisplayBehavior.AllAsterisk)
             mask = '*';
         // Hidden text is masked with blanks, so nothing of it shows.
@@ -174,9 +175,9 @@ public class YPrivateTextBox : TextBox
             mask = ' ';
         base.PasswordChar = mask;
         _eye.Visible = _passwordChar != '\0';
-        _eye.Text = ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter
+        _eye.Text = fifthAndLast && _shown
             ? (Text.Length >= 5 ? Text[4].ToString() : "") + (Text.Length > 0 ? Text[Text.Length - 1].ToString() : "")
             : "◉";
-        _eye.Width = ShowPrivateTextBehavior is YPrivateTextBoxShowPrivateTextBehavior.LastAndFifthCharacter ? 26 : 18;
+        _eye.Width = fifthAndLast ? 26 : 18;
     }
 }

@@ -80,17 +80,15 @@ public partial class MainControl : UserControl, IYWindow
             Directory.CreateDirectory(DatabaseDirectory);
         }
 
+        _private_PTB.KeyUp += _private_TB_KeyUp;
         if (!string.IsNullOrWhiteSpace(args.FirstOrDefault()))
         {
-            _username = args.First();
-            _private_L.Text = "Password :";
-            _private_PTB.Text = "";
-            // The masked state marks the password step. ResetCredentials sets '\0' to go back to
-            // the username step.
-            _private_PTB.PasswordChar = '¤';
+            // The username goes through the step of a typed one, which loads the user's logs and
+            // masks the box for the password step. The idle reset waits for the first key.
+            _private_PTB.Text = args.First();
+            _private_TB_KeyUp(_private_PTB, new KeyEventArgs(Keys.Enter));
+            _resetTimer.Stop();
         }
-
-        _private_PTB.KeyUp += _private_TB_KeyUp;
         HandleCreated += _handleCreated;
     }
 

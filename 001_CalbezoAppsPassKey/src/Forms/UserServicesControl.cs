@@ -338,6 +338,9 @@ public partial class UserServicesControl: UserControl, IYWindow
 
 		var canSaveService = _canSaveService();
 		var canSaveAccount = _canSaveAccount();
+		// Nothing is saved when the service, or an account that was typed in, is refused.
+		if (!canSaveService || !canSaveAccount && _accountInfoChanged)
+			return false;
 		var account = _getSelectedAccount();
 		var addAccount = canSaveAccount && account == null;
 		if (canSaveAccount)
@@ -379,7 +382,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 					PhoneNumber = _phoneNumber_TB.Text,
 					SecondaryMail = _secondaryMail_TB.Text,
 
-					LastUpdateTick = 0
+					LastUpdateTick = _remind_CKB.Checked ? DateTime.Now.Ticks : 0
 				};
 			}
 		}
@@ -619,6 +622,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 			|| source == null && _accountInfoChanged)
 		{
 			var d = YUserInteract.Alert("Some informations have been changed without saving.\nDo you want to save these changes?\nElse you wil lose all changes you made on this Service/Account.", "Warning", allowCancel ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.YesNo);
+			var clicked = source?.SelectedItem;
 			if (d == DialogResult.Cancel || (d == DialogResult.Yes && !_save()))
 			{
 				_locker.Lock();
@@ -633,6 +637,14 @@ public partial class UserServicesControl: UserControl, IYWindow
 				_locker.Unlock();
 
 				return true;
+			}
+
+			// Saving selects the saved items again, so the one clicked is selected back.
+			if (source != null)
+			{
+				_locker.Lock();
+				source.SelectedItem = clicked;
+				_locker.Unlock();
 			}
 
 			var l = _selectedUser.UserLogs.GetCurrentLoginTimeoutLog(_selectedUser.UserId);
@@ -893,7 +905,9 @@ public partial class UserServicesControl: UserControl, IYWindow
 	{
 		Account? acc;
 
-		YNullReferenceException.CheckNull(_selectedUser, nameof(_selectedUser));
+		// With nobody logged in, the hot keys do nothing.
+		if (_selectedUser == null)
+			return;
 		YNullReferenceException.CheckNull(_selectedUser.UserLogs, nameof(_selectedUser.UserLogs));
 
 		if ((acc = _getSelectedAccount()) == null)

@@ -231,6 +231,11 @@ namespace Calbezo.Apps.PassKey.Forms
                     _user.HashedPasswords = hp.ToArray();
                     _user.UserLogs.AddLog(username.GetCalbezoHash(), "Passwords changed");
                 }
+                // Mono's NumericUpDown can miss an edit of one keystroke, so each box first takes
+                // the number it shows.
+                foreach (var box in new[] { _passwordTimeout_NUD, _loginTimeout_NUD, _cleaningClipboardTimeout_NUD, _qrCodeDuration_NUD })
+                    if (decimal.TryParse(box.Text, out var shown))
+                        box.Value = Math.Min(box.Maximum, Math.Max(box.Minimum, shown));
                 // Each setting is logged before it is assigned, and nothing is saved until every
                 // change has been logged.
                 if (_user.PasswordsTimeout != _passwordTimeout_NUD.Value)

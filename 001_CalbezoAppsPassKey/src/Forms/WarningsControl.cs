@@ -48,7 +48,9 @@ public partial class WarningsControl : UserControl, IYWindow
         Text = MainControl.AppTitle;
         _parent = parent.CheckNull();
         
-        _expiredPasswords_LB.MouseClick += _expiredPasswords_LB_MouseClick;
+        // Mono raises a list box's MouseClick for the left button only, so the right click is
+        // taken on MouseUp.
+        _expiredPasswords_LB.MouseUp += _expiredPasswords_LB_MouseClick;
         _duplicatedPasswords_TV.NodeMouseClick += _duplicatedPasswords_TV_NodeMouseClick;
         
         // The closing hook waits for the handle because the containing form is reached through

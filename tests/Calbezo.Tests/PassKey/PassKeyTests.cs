@@ -55,7 +55,8 @@ public abstract class PassKeyTest : IDisposable
             rows.Add();
         for (var i = 0; i < passwords.Length; i++)
             rows.Passwords[i].Password = passwords[i];
-        UI.Field<NumericUpDown>(settings, "_loginTimeout_NUD").Value = logoutTimeout;
+        // Typed, as a user would: the box shows the number before it takes it as its value.
+        UI.Field<NumericUpDown>(settings, "_loginTimeout_NUD").Text = logoutTimeout.ToString();
         UI.Field<Button>(settings, "_ok_B").PerformClick();
         return settings;
     }
@@ -74,7 +75,8 @@ public abstract class PassKeyTest : IDisposable
 
     protected UserServicesControl LogIn(MainControl login, params string[] passwords)
     {
-        Type(login, Username);
+        if (Prompt(login) == "Username :")
+            Type(login, Username);
         foreach (var password in passwords)
             Type(login, password);
         Assert.False(login.Window.Visible);
@@ -100,7 +102,24 @@ public class LoginTests : PassKeyTest
     public void StartsAtTheUsernameStepOrAtThePasswordStepWithAUsernameArgument()
     {
         Assert.Equal("Username :", Prompt(StartLogin()));
-        Assert.Equal("Password :", Prompt(StartLogin(Username)));
+        CreateUser("first");
+        var login = StartLogin(Username);
+        Assert.Equal("Password :", Prompt(login));
+        LogIn(login, "first");
+    }
+
+    [Fact]
+    public void ThePasswordBoxShowsItsFifthAndLastCharactersOnlyWhileTheEyeIsHeld()
+    {
+        var login = StartLogin(Username);
+        var box = UI.Field<YPrivateTextBox>(login, "_private_PTB");
+        var eye = UI.Field<Label>(box, "_eye");
+        box.Text = "abcdefg";
+        Assert.Equal("◉", eye.Text);
+        UI.Raise(eye, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+        Assert.Equal("eg", eye.Text);
+        UI.Raise(eye, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+        Assert.Equal("◉", eye.Text);
     }
 
     [Fact]

@@ -58,6 +58,7 @@ public class ServicesTests : PassKeyTest
     [Fact]
     public void ServicesAndAccountsAreAddedEditedAndKeptAfterLoggingInAgain()
     {
+        _field<CheckBox>("_remind_CKB").Checked = true;
         _addService("Mail", "me@example.org", "pass-1", "Work");
         Assert.Equal(["Mail"], _listed("_services_LB"));
         Assert.Equal(["Work (me@example.org)"], _listed("_accounts_LB"));
@@ -73,30 +74,33 @@ public class ServicesTests : PassKeyTest
         Assert.Equal(("Mail", "https://mail.example.org", "the mail"), (service.ServiceName, service.ServiceUrl, service.ServiceNotes));
         var account = Assert.Single(service.Accounts);
         Assert.Equal(("Work", "me@example.org", "pass-2", "+33 1"), (account.Label, account.Username, account.Password, account.PhoneNumber));
+        Assert.NotEqual(0, account.LastUpdateTick);
         Assert.Contains("Service added", _logs());
         Assert.Contains("Account Password changed", _logs());
     }
 
     [Fact]
-    public void BlankCredentialsDuplicateServicesAndDuplicateUsernamesAreRefused()
+    public void BlankCredentialsDuplicateServicesAndDuplicateUsernamesAreRefusedAndSaveNothing()
     {
         _addService("Mail", "me", "p");
 
-        // A refused account is followed by the unsaved-changes prompt, as the service is reloaded.
+        // A refused account saves nothing and stays in the form as typed.
         _select("_accounts_LB", "+ New Account");
         _set("_username_TB", "me");
         _set("_password_PTB", "q");
-        Assert.StartsWith("Error: The 'me' username already exists on this Service.", _save("OK", "No", "OK")[0]);
+        Assert.Equal(["Error: The 'me' username already exists on this Service."], _save("OK"));
+        _set("_username_TB", "other");
+        _set("_password_PTB", "");
+        Assert.Equal(["Error: Account username and password cannot be empty."], _save("OK"));
+        Assert.Equal("other", _field<Control>("_username_TB").Text);
+        Assert.Single(LoadUser("first").Services.Single().Accounts);
 
-        _select("_accounts_LB", "+ New Account");
-        _set("_accountLabel_TB", "second");
-        Assert.StartsWith("Error: Account username and password cannot be empty.", _save("OK", "No", "OK")[0]);
-        Assert.Single(_user.Services.Single().Accounts);
-
-        _select("_services_LB", "+ New Service");
+        _select("_services_LB", "+ New Service", "No");
         _set("_serviceName_TB", "MAIL");
-        Assert.StartsWith("Error: The service named MAIL already exists.", _save("OK", "OK")[0]);
-        Assert.Single(_user.Services);
+        Assert.Equal(["Error: The service named MAIL already exists."], _save("OK"));
+        _set("_serviceName_TB", " ");
+        Assert.Empty(UI.Answer(_field<ToolStripMenuItem>("saveToolStripMenuItem").PerformClick));
+        Assert.Single(LoadUser("first").Services);
     }
 
     [Fact]
@@ -111,10 +115,9 @@ public class ServicesTests : PassKeyTest
 
         _select("_services_LB", "Bank", "Yes", "OK");
         Assert.Equal("kept", _user.Services.Single(x => x.ServiceName == "Mail").ServiceNotes);
+        Assert.Equal("Bank", _field<ListBox>("_services_LB").SelectedItem?.ToString());
+        Assert.Equal("", _field<Control>("_serviceNotes_TB").Text);
 
-        // Saving selects the saved service again.
-        Assert.Equal("Mail", _field<ListBox>("_services_LB").SelectedItem?.ToString());
-        _select("_services_LB", "Bank");
         _set("_serviceNotes_TB", "dropped");
         _select("_services_LB", "Mail", "No");
         Assert.Equal("", _user.Services.Single(x => x.ServiceName == "Bank").ServiceNotes);
@@ -138,7 +141,7 @@ public class ServicesTests : PassKeyTest
 
         UI.Answer(_field<Button>("_deleteService_B").PerformClick, "Yes");
         Assert.Empty(LoadUser("first").Services);
-        _save();
+        _addService("Bank", "b", "p");
         Assert.Contains("Service 'Mail' removed", _logs());
     }
 
@@ -238,6 +241,15 @@ public class ServicesTests : PassKeyTest
         UI.Pump(() => target.Text == "the-userthe-pass");
         Assert.Contains("Username copied", _logs());
         Assert.Contains("Password copied", _logs());
+
+        // Logged out, the hot keys do nothing.
+        UI.Answer(() => _services.TryToLogout(), "No");
+        var box = UI.Field<YPrivateTextBox>(_login, "_private_PTB");
+        _login.Window.Activate();
+        UI.Pump(() => box.Focus() && box.Focused);
+        SendKeys.SendWait("^+L");
+        Application.DoEvents();
+        Assert.Equal("", box.Text);
     }
 
     [Fact]
@@ -257,7 +269,9 @@ public class ServicesTests : PassKeyTest
         var expired = UI.Field<ListBox>(warnings, "_expiredPasswords_LB");
         Assert.Single(expired.Items);
         expired.SelectedIndex = 0;
-        UI.Raise(expired, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
+        // A right click, as the window system hands it to the list: button down, then up.
+        UI.Call(expired, "WndProc", Message.Create(expired.Handle, 0x204, (IntPtr)2, (IntPtr)0x00050005));
+        UI.Call(expired, "WndProc", Message.Create(expired.Handle, 0x205, IntPtr.Zero, (IntPtr)0x00050005));
         Assert.Equal("Bank", _field<ListBox>("_services_LB").SelectedItem?.ToString());
         Assert.Equal("b", _field<ListBox>("_accounts_LB").SelectedItem?.ToString());
     }
