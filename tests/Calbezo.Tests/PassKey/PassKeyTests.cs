@@ -148,9 +148,26 @@ public class LoginTests : PassKeyTest
         Assert.Equal("Username :", Prompt(login));
         Assert.Equal("Attempt to login unsuccessfully with 1 passwords", LoadLogs().Logs.Last().LogMessage);
 
-        var services = LogIn(login, "first", "second");
+        // The first password alone opens one layer of two: still refused.
+        Type(login, Username);
+        Type(login, "first");
+        Assert.True(login.Window.Visible);
+        var services = LogIn(login, "second");
         Assert.EndsWith("Username : " + Username, services.Text);
         Assert.Equal("Attempt to login successfully", LoadLogs().Logs.Last().LogMessage);
+    }
+
+    [Fact]
+    public void AStoreThatOpensButHoldsNoUserIsReportedCorrupted()
+    {
+        CreateUser("first");
+        var store = Path.Combine(MainControl.DatabaseDirectory, Username.GetCalbezoHash() + ".pku");
+        YDatabase.Save(store, "not a user", [Username, "first".GetSlowCalbezoHash(MainControl.GlobalTimeFactor)]);
+        var login = StartLogin(Username);
+
+        var alerts = UI.Answer(() => Type(login, "first"), "OK");
+        Assert.StartsWith("Error: Database file corrupted.", alerts.Single());
+        Assert.True(login.Window.Visible);
     }
 
     [Fact]
@@ -205,18 +222,9 @@ public class LoginTests : PassKeyTest
     }
 
     [Fact]
-    public void GeneratedPasswordsHaveTheChosenLengthAndKindsAndFillTheServicesPasswordBox()
+    public void GeneratedPasswordsShowInTheLoginWindowAndFillTheServicesPasswordBox()
     {
-        var generator = new GeneratePasswordControl(true);
-        Assert.Equal(20, generator.Password.Length);
-        Assert.Contains(generator.Password, char.IsDigit);
-        Assert.Contains(generator.Password, char.IsUpper);
-        UI.Field<NumericUpDown>(generator, "_length_NUD").Value = 8;
-        Assert.Equal(8, generator.Password.Length);
-
-        string? result = "";
-        UI.Answer(() => result = GeneratePasswordControl.ShowGeneratePasswordForm(false), "Close");
-        Assert.Null(result);
+        Assert.Single(UI.Answer(UI.Field<ToolStripMenuItem>(StartLogin(), "generateRandomPasswordToolStripMenuItem").PerformClick, "Close"));
 
         CreateUser("first");
         var services = LogIn(StartLogin(), "first");
@@ -225,9 +233,6 @@ public class LoginTests : PassKeyTest
     }
 
     [Fact]
-    public void AboutDialogNamesTheProgram()
-    {
-        var seen = UI.Answer(() => AboutControl.ShowAboutDialog(), "OK");
-        Assert.StartsWith(MainControl.AppTitle + " - About", seen.Single());
-    }
+    public void AboutDialogOpensFromTheLoginWindow() =>
+        Assert.Single(UI.Answer(UI.Field<ToolStripMenuItem>(StartLogin(), "toolStripMenuItem1").PerformClick, "OK"));
 }

@@ -148,22 +148,22 @@ public class ServicesTests : PassKeyTest
     [Fact]
     public void FiltersNarrowTheListsAndClearResetsThem()
     {
-        _addService("Mail", "me@mail.org", "p", "Work");
-        _addAccount("Home", "home@mail.org", "q");
+        _addService("Mail", "me@example.org", "p", "Work");
+        _addAccount("Home", "home@example.org", "q");
         _addService("Bank", "12345", "r");
 
         _set("_serviceFilter_TB", "ma");
         Assert.Equal(["Mail"], _listed("_services_LB"));
-        Assert.Equal(["Home (home@mail.org)", "Work (me@mail.org)"], _listed("_accounts_LB"));
+        Assert.Equal(["Home (home@example.org)", "Work (me@example.org)"], _listed("_accounts_LB"));
 
         _set("_identifiantFilter_TB", "home");
-        Assert.Equal(["Home (home@mail.org)"], _listed("_accounts_LB"));
+        Assert.Equal(["Home (home@example.org)"], _listed("_accounts_LB"));
 
         _set("_serviceFilter_TB", "");
         _set("_identifiantFilter_TB", "");
         _set("_textFilter_TB", "work");
         Assert.Equal(["Mail"], _listed("_services_LB"));
-        Assert.Equal(["Work (me@mail.org)"], _listed("_accounts_LB"));
+        Assert.Equal(["Work (me@example.org)"], _listed("_accounts_LB"));
 
         _field<Button>("_clear_B").PerformClick();
         Assert.Equal(["Bank", "Mail"], _listed("_services_LB"));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Calbezo.Apps.Tools.Statistics.GUI;
 using Calbezo.Apps.Tools.Statistics.src.GUI;
 using Xunit;
@@ -68,6 +69,22 @@ public class MainFormTests : IDisposable
         Assert.Equal(Math.Sqrt(32.0 / 7), double.Parse(_box(apples, "sigma_TB")), 9);
         Assert.Equal("80", _box(_views[1], "graphMax_TB"));
         Assert.Equal(7, UI.Field<PictureBox>(apples, "graph_PB").Image.Width);
+    }
+
+    [Fact]
+    public void RowsWhoseCellCountDiffersFromTheHeaderAreSkippedAndNumbersTakeADecimalPoint()
+    {
+        var file = _csv("Day, A, B", "d1,1,2", "d2,3", "d3,5,6,7", "d4,,8", "d5,9.5,10");
+        // A decimal point whatever the culture: a comma would split the cell.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { _open(file); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        var sets = _views.Select(x => x.StatisticSet).ToArray();
+        Assert.Equal(["A", "B"], sets.Select(x => x.ValueName));
+        Assert.Equal(["d5", "d1"], sets[0].Keys);
+        Assert.Equal([9.5, 1.0], sets[0].Values);
+        Assert.Equal([10.0, 2.0], sets[1].Values);
     }
 
     [Fact]
