@@ -353,10 +353,8 @@ public partial class UserServicesControl: UserControl, IYWindow
 				if (!_remind_CKB.Checked)
 					account.LastUpdateTick = 0;
 				else if (_reminderChanged || account.Password != _password_PTB.Text)
-				{
 					account.LastUpdate = DateTime.Now;
-					_reminderChanged = false;
-				}
+				_reminderChanged = false;
 				account.Label = _accountLabel_TB.Text;
 				account.Username = _username_TB.Text;
 				account.Password = _password_PTB.Text;
@@ -655,12 +653,14 @@ public partial class UserServicesControl: UserControl, IYWindow
 				_selectedUser.UserLogs.Save();
 			}
 
-			// The account flag is always cleared here, but the service flag only when leaving a
-			// service or closing.
+			// The account flag and the dropped account edits are always cleared here, but the
+			// service flag and the service edits only when leaving a service or closing.
 			_accountInfoChanged = false;
+			_controlChanged.RemoveAll(x => _accountControls.Contains(x));
 			if (source == null || source == _services_LB)
 			{
 				_serviceInfoChanged = false;
+				_controlChanged.Clear();
 			}
 			Text = _getTitle();
 		}
@@ -739,6 +739,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 	private void _loadSelectedAccount()
 	{
 		_clearAccount();
+		_reminderChanged = false;
 
 		var selectedAccount = _getSelectedAccount();
 		if (selectedAccount == null)

@@ -67,6 +67,11 @@ public class ServicesTests : PassKeyTest
         _set("_password_PTB", "pass-2");
         _set("_phoneNumber_TB", "+33 1");
         _save();
+        // A reminder turned off, saved, then on again is set again.
+        _field<CheckBox>("_remind_CKB").Checked = false;
+        _save();
+        _field<CheckBox>("_remind_CKB").Checked = true;
+        _save();
 
         _services.TryToLogout();
         var services = LogIn(_login, "first");
@@ -122,6 +127,15 @@ public class ServicesTests : PassKeyTest
         _select("_services_LB", "Mail", "No");
         Assert.Equal("", _user.Services.Single(x => x.ServiceName == "Bank").ServiceNotes);
         Assert.Equal("kept", _field<Control>("_serviceNotes_TB").Text);
+
+        // Account edits dropped with No are not logged at the next save.
+        _addAccount("spare", "s", "p");
+        _set("_username_TB", "s2");
+        _set("_password_PTB", "p2");
+        _select("_accounts_LB", "m", "No");
+        _set("_serviceNotes_TB", "notes");
+        _save();
+        Assert.DoesNotContain("Account Username changed", _logs());
     }
 
     [Fact]
