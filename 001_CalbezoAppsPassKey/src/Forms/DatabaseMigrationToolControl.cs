@@ -131,7 +131,7 @@ namespace Calbezo.Apps.PassKey.src.Forms
                             { YUserInteract.Alert($"Logs database file corrupted.\nDatabase file : {_username.GetCalbezoHash()}.pkl\nError source : {secError.Source}\nError level : {secError.ErrorLevel}", "Error"); }
                         }
                         catch (Exception otherEx)
-                        { otherEx.ToString(); }
+                        { YUserInteract.Alert(otherEx.Message, "Error"); }
                     }
 
                     _private_L.Text = "Password :";
@@ -264,7 +264,7 @@ namespace Calbezo.Apps.PassKey.src.Forms
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                YUserInteract.Alert(ex.Message, "Error");
                 return null;
             }
         }
@@ -287,7 +287,7 @@ namespace Calbezo.Apps.PassKey.src.Forms
                 passwords = passwords.Select(x => x.GetSlowCalbezoHash(MainControl.GlobalTimeFactor)).ToArray();
                 // The username stays first and unhashed; only the passwords are replaced by their
                 // slow hashes.
-                user.HashedPasswords = new[] { username }.Union(passwords).ToArray();
+                user.HashedPasswords = new[] { username }.Concat(passwords).ToArray();
 
                 return user;
             }

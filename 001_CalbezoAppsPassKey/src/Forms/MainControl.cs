@@ -101,7 +101,15 @@ public partial class MainControl : UserControl, IYWindow
     {
         if (_userLogs != null && !string.IsNullOrWhiteSpace(_username))
         {
-            _userLogs.GetCurrentLoginLog(YSecurity.GetCalbezoHash(_username));
+            // As with Escape, the pending attempt is marked unsuccessful.
+            var log = _userLogs.GetCurrentLoginLog(YSecurity.GetCalbezoHash(_username));
+            if (log != null)
+            {
+                log.LogId = DateTime.Now.Ticks;
+                log.LogMessage = log.LogMessage.Replace("Attempt to login with ",
+                    "Attempt to login unsuccessfully with ");
+                _userLogs.Save();
+            }
         }
 
         ResetCredentials();
@@ -168,7 +176,7 @@ public partial class MainControl : UserControl, IYWindow
                     }
                     catch (Exception exception)
                     {
-                        exception.ToString();
+                        YUserInteract.Alert(exception.Message, "Error");
                     }
                 }
 
@@ -249,7 +257,7 @@ public partial class MainControl : UserControl, IYWindow
             }
 
             var user = YDatabase.Load<User>(databaseFile,
-                (new[] {username}).Union(hashedPasswords).ToArray());
+                (new[] {username}).Concat(hashedPasswords).ToArray());
             user.Passwords = passwords;
             var log = _userLogs.GetCurrentLoginLog(YSecurity.GetCalbezoHash(username));
             if (log != null)
@@ -317,7 +325,7 @@ public partial class MainControl : UserControl, IYWindow
         }
         catch (Exception exception)
         {
-            exception.ToString();
+            YUserInteract.Alert(exception.Message, "Error");
             return null;
         }
     }

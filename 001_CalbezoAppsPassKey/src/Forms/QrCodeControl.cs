@@ -84,7 +84,12 @@ namespace Calbezo.Apps.PassKey.src.Forms
 
         #region Public methods
 
-        static public void ShowQrCode(string qrCodeText, int duration) => YWindow.FromControl(new QrCodeControl(qrCodeText, duration)).ShowDialog();
+        static public void ShowQrCode(string qrCodeText, int duration)
+        {
+            QrCodeControl qrCode = new(qrCodeText, duration);
+            YWindow.FromControl(qrCode).ShowDialog();
+            qrCode.BackgroundImage?.Dispose();
+        }
 
         #endregion
 
@@ -116,6 +121,7 @@ namespace Calbezo.Apps.PassKey.src.Forms
             MemoryStream ms = new();
 
             qRSaveBitmapImage.SaveQRCodeToImageFile(ms, ImageFormat.Bmp);
+            ms.Position = 0;
             // GDI+ needs the source stream to stay open for as long as the bitmap is in use, so it
             // is not disposed here.
             return (Bitmap)Image.FromStream(ms);

@@ -208,7 +208,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 			// − 90 = 210, shown as 03:30.
 			var sec = _selectedUser.LogoutTimeout * 60 - (Int32)timeSpan.TotalSeconds;
 			var t = new TimeSpan(0, sec / 60, sec % 60);
-			return MainControl.AppTitle + $" - Username : {_selectedUser.Username} - Time left : {t:mm\\:ss}";
+			return MainControl.AppTitle + $" - Username : {_selectedUser.Username} - Time left : {(Int32)t.TotalMinutes:00}:{t:ss}";
 		}
 
 		return MainControl.AppTitle + $" - Username : {_selectedUser.Username}";
@@ -646,7 +646,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 			}
 
 			var l = _selectedUser.UserLogs.GetCurrentLoginTimeoutLog(_selectedUser.UserId);
-			if (l != null)
+			if (l != null && d == DialogResult.No)
 			{
 				l.LogId = DateTime.Now.Ticks;
 				l.LogMessage = l.LogMessage.Replace(" with saving changes", " without saving changes");
@@ -951,7 +951,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 		}
 		catch (Exception ex)
 		{
-			ex.ToString();
+			YUserInteract.Alert(ex.Message, "Error");
 		}
 	}
 

@@ -177,7 +177,7 @@ namespace Calbezo.Apps.PassKey.Forms
                     _user = new User()
                     {
                         Passwords = passwords,
-                        HashedPasswords = (new string[] { username }).Union(passwords.Select(x => x.GetSlowCalbezoHash(MainControl.GlobalTimeFactor))).ToArray(),
+                        HashedPasswords = (new string[] { username }).Concat(passwords.Select(x => x.GetSlowCalbezoHash(MainControl.GlobalTimeFactor))).ToArray(),
                         UserLogs = new UserLogs(username.GetCalbezoHash(), username.GetCalbezoHash().GetSlowCalbezoHash(MainControl.GlobalTimeFactor))
                     };
                     _user.UserLogs.AddLog(username.GetCalbezoHash(), "New user added");

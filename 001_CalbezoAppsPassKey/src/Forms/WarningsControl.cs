@@ -65,6 +65,9 @@ public partial class WarningsControl : UserControl, IYWindow
 
      private void _expiredPasswords_LB_MouseClick(object? sender, MouseEventArgs e)
      {
+         // A right click first selects the item under the pointer.
+         if (e.Button == MouseButtons.Right)
+             _expiredPasswords_LB.SelectedIndex = _expiredPasswords_LB.IndexFromPoint(e.Location);
          if (ExpiredPasswords is null || e.Button != MouseButtons.Right || _expiredPasswords_LB.SelectedIndex < 0)
          {
              return;
@@ -178,8 +181,10 @@ public partial class WarningsControl : UserControl, IYWindow
     
     private void _containingForm_FormClosing(object? sender, FormClosingEventArgs e)
     {
-        // Closing is cancelled and the form only hidden, so it is not disposed and later SetUser
-        // calls keep using it.
+        // Closing by the user is cancelled and the form only hidden, so it is not disposed and
+        // later SetUser calls keep using it. Any other close goes through.
+        if (e.CloseReason != CloseReason.UserClosing)
+            return;
         e.Cancel = true;
         Window.Hide();
     }

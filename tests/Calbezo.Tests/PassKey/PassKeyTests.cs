@@ -190,8 +190,12 @@ public class LoginTests : PassKeyTest
     [Fact]
     public void EditUserChangesSettingsAndPasswordsThatOpenTheStoreAfterARestart()
     {
-        CreateUser("first", "second");
-        var services = LogIn(StartLogin(), "first", "second");
+        // Two identical passwords are two keys, each asked for.
+        CreateUser("first", "first");
+        var login = StartLogin(Username);
+        Type(login, "first");
+        Assert.True(login.Window.Visible);
+        var services = LogIn(login, "first");
         var user = UI.Field<User>(services, "_selectedUser");
 
         Settings(Username, ["first", "changed"], 7, services, user);

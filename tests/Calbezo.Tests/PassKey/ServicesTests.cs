@@ -275,14 +275,16 @@ public class ServicesTests : PassKeyTest
         Assert.Equal("Show 1 warnings", menu.Text);
 
         _user.PasswordsTimeout = 1;
-        _user.Services.Single(x => x.ServiceName == "Bank").Accounts.Single().LastUpdate = DateTime.Now.AddMonths(-2);
+        foreach (var service in _user.Services)
+            service.Accounts.Single().LastUpdate = DateTime.Now.AddMonths(-2);
         UI.Answer(() => _services.SetUser(_user), "No");
-        Assert.Equal("Show 2 warnings", menu.Text);
+        Assert.Equal("Show 3 warnings", menu.Text);
 
         var warnings = _field<WarningsControl>("_warningsControl");
         var expired = UI.Field<ListBox>(warnings, "_expiredPasswords_LB");
-        Assert.Single(expired.Items);
-        expired.SelectedIndex = 0;
+        Assert.Equal(2, expired.Items.Count);
+        // The right click is on the first item while the second is selected.
+        expired.SelectedIndex = 1;
         // A right click, as the window system hands it to the list: button down, then up.
         UI.Call(expired, "WndProc", Message.Create(expired.Handle, 0x204, (IntPtr)2, (IntPtr)0x00050005));
         UI.Call(expired, "WndProc", Message.Create(expired.Handle, 0x205, IntPtr.Zero, (IntPtr)0x00050005));
