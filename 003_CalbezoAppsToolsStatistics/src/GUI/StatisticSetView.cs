@@ -1,5 +1,6 @@
 using Calbezo.Apps.Tools.Statistics.Model;
 using Calbezo.Apps.Tools.Statistics.src.GUI;
+using Calbezo.Common.Forms;
 
 namespace Calbezo.Apps.Tools.Statistics.GUI
 {
@@ -60,10 +61,13 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
 
         public void LoadGraphs()
         {
+            // A page that cannot be drawn, such as one wider than the graphics library allows, is
+            // reported instead of leaving the previous graph in place without a word.
             Task.Run(() =>
             {
                 this._loadGraphs();
-            });
+            }).ContinueWith(x => this._statisticSetContainer.Invoke(() => YUserInteract.Alert(x.Exception!.GetBaseException().Message, "Error", MessageBoxButtons.OK)),
+                TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void _loadGraphs()

@@ -108,9 +108,9 @@ namespace Calbezo.Apps.Tools.Statistics.Model
                 byte redHeight = (byte)(bmp.Height * Maximum / GraphMax);
                 byte greenHeight = (byte)(bmp.Height * Average / GraphMax);
                 byte blueHeight = (byte)(bmp.Height * Minimum / GraphMax);
-                gfx.FillRectangle(new SolidBrush(Color.LightYellow), 0, bmp.Height - redHeight, values.Length, redHeight);
-                gfx.FillRectangle(new SolidBrush(Color.LightGreen), 0, bmp.Height - greenHeight, values.Length, greenHeight);
-                gfx.FillRectangle(new SolidBrush(Color.LightGreen), 0, bmp.Height - greenHeight, values.Length, greenHeight);
+                using (var brush = new SolidBrush(Color.LightYellow)) gfx.FillRectangle(brush, 0, bmp.Height - redHeight, values.Length, redHeight);
+                using (var brush = new SolidBrush(Color.LightGreen)) gfx.FillRectangle(brush, 0, bmp.Height - greenHeight, values.Length, greenHeight);
+                using (var brush = new SolidBrush(Color.LightBlue)) gfx.FillRectangle(brush, 0, bmp.Height - blueHeight, values.Length, blueHeight);
 
                 for (int i = 0; i < values.Length; i++)
                 {
@@ -122,7 +122,7 @@ namespace Calbezo.Apps.Tools.Statistics.Model
                     green = (byte)(255 - green);
                     byte height = (byte)(bmp.Height * percent);
                     var color = Color.FromArgb(255, red, 0, green);
-                    var c = new Pen(color, 1);
+                    using var c = new Pen(color, 1);
                     Point p1 = new Point(i, bmp.Height - height);
                     Point p2 = new Point(i, bmp.Height);
                     gfx.DrawLine(c, p1, p2);

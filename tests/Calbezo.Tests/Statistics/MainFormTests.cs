@@ -147,6 +147,14 @@ public class MainFormTests : IDisposable
         first.HorizontalScroll.Value = 120;
         UI.Raise(first, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, 0, 120, ScrollOrientation.HorizontalScroll));
         Assert.Equal(120, second.HorizontalScroll.Value);
+
+        // A page too wide for the graphics library to draw is reported.
+        _open(_csv(new[] { "N,A" }.Concat(Enumerable.Range(1, 40000).Select(i => $"r{i},{i % 97}")).ToArray()));
+        var asked = false;
+        using var look = new System.Windows.Forms.Timer { Interval = 10, Enabled = true };
+        look.Tick += (s, e) => asked |= Application.OpenForms.Cast<Form>().Any(x => x.Modal);
+        var alerts = UI.Answer(() => { entriesBox.Value = 40000; UI.Pump(() => asked); }, "OK");
+        Assert.StartsWith("Error: ", alerts.Single());
     }
 
     [Fact]
