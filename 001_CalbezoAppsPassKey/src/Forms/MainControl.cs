@@ -99,20 +99,8 @@ public partial class MainControl : UserControl, IYWindow
 
     private void _resetTimer_Tick(object? sender, EventArgs e)
     {
-        if (_userLogs != null && !string.IsNullOrWhiteSpace(_username))
-        {
-            // As with Escape, the pending attempt is marked unsuccessful.
-            var log = _userLogs.GetCurrentLoginLog(YSecurity.GetCalbezoHash(_username));
-            if (log != null)
-            {
-                log.LogId = DateTime.Now.Ticks;
-                log.LogMessage = log.LogMessage.Replace("Attempt to login with ",
-                    "Attempt to login unsuccessfully with ");
-                _userLogs.Save();
-            }
-        }
-
-        ResetCredentials();
+        // The idle reset ends the attempt as Escape does, marking it unsuccessful.
+        _private_TB_KeyUp(_private_PTB, new KeyEventArgs(Keys.Escape));
     }
 
     private void _private_TB_KeyUp(object? sender, KeyEventArgs e)
