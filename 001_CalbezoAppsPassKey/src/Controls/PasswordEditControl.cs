@@ -30,7 +30,7 @@ public partial class PasswordEditControl : UserControl
         // UpdateRank corrects it once Add runs.
         _rank_L.Text = (_container.Controls.Count + 1).ToString();
 
-        _remove_B.Click += _remove_P_Click;
+        _remove_B.Click += _remove_B_Click;
         _moveUp_B.Click += _moveUp_B_Click;       
         _moveDown_B.Click += _moveDown_B_Click;      
     }
@@ -64,7 +64,7 @@ public partial class PasswordEditControl : UserControl
         _container.MoveDown(this);
     }
 
-    private void _remove_P_Click(object? sender, EventArgs e)
+    private void _remove_B_Click(object? sender, EventArgs e)
     {
         // The last remaining row cannot be removed.
         if(_container.Passwords.Count > 1)

@@ -30,7 +30,7 @@ namespace Calbezo.Apps.PassKey.Forms
         {
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.newUserToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.generateRandomPasswordToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this._private_L = new System.Windows.Forms.Label();
             this._private_PTB = new Calbezo.Common.Forms.YPrivateTextBox();
@@ -42,7 +42,7 @@ namespace Calbezo.Apps.PassKey.Forms
             this.menuStrip1.BackColor = System.Drawing.Color.Black;
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.newUserToolStripMenuItem,
-            this.toolStripMenuItem1,
+            this.aboutToolStripMenuItem,
             this.generateRandomPasswordToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
@@ -58,14 +58,14 @@ namespace Calbezo.Apps.PassKey.Forms
             this.newUserToolStripMenuItem.Text = "New user";
             this.newUserToolStripMenuItem.Click += new System.EventHandler(this._newUserToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem1
+            // aboutToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripMenuItem1.ForeColor = System.Drawing.Color.White;
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(24, 20);
-            this.toolStripMenuItem1.Text = "?";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this._toolStripMenuItem1_Click);
+            this.aboutToolStripMenuItem.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.aboutToolStripMenuItem.ForeColor = System.Drawing.Color.White;
+            this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+            this.aboutToolStripMenuItem.Size = new System.Drawing.Size(24, 20);
+            this.aboutToolStripMenuItem.Text = "?";
+            this.aboutToolStripMenuItem.Click += new System.EventHandler(this._aboutToolStripMenuItem_Click);
             // 
             // generateRandomPasswordToolStripMenuItem
             // 
@@ -128,6 +128,6 @@ namespace Calbezo.Apps.PassKey.Forms
         private Label                  _private_L;
         private ToolStripMenuItem      generateRandomPasswordToolStripMenuItem;
         private Calbezo.Common.Forms.YPrivateTextBox _private_PTB;
-        private ToolStripMenuItem      toolStripMenuItem1;
+        private ToolStripMenuItem      aboutToolStripMenuItem;
     }
 }

@@ -331,7 +331,7 @@ public partial class MainControl : UserControl, IYWindow
         GeneratePasswordControl.ShowGeneratePasswordForm(false);
     }
 
-    private void _toolStripMenuItem1_Click(object? sender, EventArgs e)
+    private void _aboutToolStripMenuItem_Click(object? sender, EventArgs e)
     {
         AboutControl.ShowAboutDialog();
     }

@@ -112,7 +112,7 @@ namespace Calbezo.Apps.PassKey.src.Forms
             bool[,] qrCodeData = qrEncoder.Encode(qrCodeText);
             // At 100 pixels per module, a 21-module code is already 2100 pixels wide before the
             // quiet zone. The Zoom layout scales it into the fixed 500×500 control.
-            QRSaveBitmapImage qRSaveBitmapImage = new(qrCodeData)
+            QRSaveBitmapImage qrSaveBitmapImage = new(qrCodeData)
             {
                 ModuleSize = 100,
                 QuietZone = 50
@@ -120,7 +120,7 @@ namespace Calbezo.Apps.PassKey.src.Forms
 
             MemoryStream ms = new();
 
-            qRSaveBitmapImage.SaveQRCodeToImageFile(ms, ImageFormat.Bmp);
+            qrSaveBitmapImage.SaveQRCodeToImageFile(ms, ImageFormat.Bmp);
             ms.Position = 0;
             // GDI+ needs the source stream to stay open for as long as the bitmap is in use, so it
             // is not disposed here.

@@ -45,7 +45,7 @@ partial class UserServicesControl
 		menuStrip1 = new MenuStrip();
 		saveToolStripMenuItem = new ToolStripMenuItem();
 		editUserToolStripMenuItem = new ToolStripMenuItem();
-		toolStripMenuItem1 = new ToolStripMenuItem();
+		aboutToolStripMenuItem = new ToolStripMenuItem();
 		logoutToolStripMenuItem = new ToolStripMenuItem();
 		generateRandomPasswordToolStripMenuItem = new ToolStripMenuItem();
 		showLogsToolStripMenuItem = new ToolStripMenuItem();
@@ -58,7 +58,7 @@ partial class UserServicesControl
 		label8 = new Label();
 		_textFilter_TB = new TextBox();
 		label7 = new Label();
-		_identifiantFilter_TB = new TextBox();
+		_identifierFilter_TB = new TextBox();
 		label6 = new Label();
 		groupBox1.SuspendLayout();
 		groupBox2.SuspendLayout();
@@ -386,7 +386,7 @@ partial class UserServicesControl
 		// menuStrip1
 		// 
 		menuStrip1.BackColor = Color.Black;
-		menuStrip1.Items.AddRange(new ToolStripItem[] { saveToolStripMenuItem, editUserToolStripMenuItem, toolStripMenuItem1, logoutToolStripMenuItem, generateRandomPasswordToolStripMenuItem, showLogsToolStripMenuItem, filterToolStripMenuItem, showWarningsToolStripMenuItem });
+		menuStrip1.Items.AddRange(new ToolStripItem[] { saveToolStripMenuItem, editUserToolStripMenuItem, aboutToolStripMenuItem, logoutToolStripMenuItem, generateRandomPasswordToolStripMenuItem, showLogsToolStripMenuItem, filterToolStripMenuItem, showWarningsToolStripMenuItem });
 		menuStrip1.Location = new Point(0, 0);
 		menuStrip1.Name = "menuStrip1";
 		menuStrip1.Size = new Size(950, 24);
@@ -411,14 +411,14 @@ partial class UserServicesControl
 		editUserToolStripMenuItem.Text = "User settings";
 		editUserToolStripMenuItem.Click += _editUserToolStripMenuItem_Click;
 		// 
-		// toolStripMenuItem1
+		// aboutToolStripMenuItem
 		// 
-		toolStripMenuItem1.Alignment = ToolStripItemAlignment.Right;
-		toolStripMenuItem1.ForeColor = Color.White;
-		toolStripMenuItem1.Name = "toolStripMenuItem1";
-		toolStripMenuItem1.Size = new Size(24, 20);
-		toolStripMenuItem1.Text = "?";
-		toolStripMenuItem1.Click += _toolStripMenuItem1_Click;
+		aboutToolStripMenuItem.Alignment = ToolStripItemAlignment.Right;
+		aboutToolStripMenuItem.ForeColor = Color.White;
+		aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+		aboutToolStripMenuItem.Size = new Size(24, 20);
+		aboutToolStripMenuItem.Text = "?";
+		aboutToolStripMenuItem.Click += _aboutToolStripMenuItem_Click;
 		// 
 		// logoutToolStripMenuItem
 		// 
@@ -501,7 +501,7 @@ partial class UserServicesControl
 		groupBox5.Controls.Add(label8);
 		groupBox5.Controls.Add(_textFilter_TB);
 		groupBox5.Controls.Add(label7);
-		groupBox5.Controls.Add(_identifiantFilter_TB);
+		groupBox5.Controls.Add(_identifierFilter_TB);
 		groupBox5.Controls.Add(label6);
 		groupBox5.Controls.Add(_serviceFilter_TB);
 		groupBox5.Controls.Add(_clear_B);
@@ -541,15 +541,15 @@ partial class UserServicesControl
 		label7.TabIndex = 23;
 		label7.Text = "Identifiant :";
 		// 
-		// _identifiantFilter_TB
+		// _identifierFilter_TB
 		// 
-		_identifiantFilter_TB.BackColor = Color.Black;
-		_identifiantFilter_TB.Font = new Font("Courier New", 9F, FontStyle.Regular, GraphicsUnit.Point);
-		_identifiantFilter_TB.ForeColor = Color.White;
-		_identifiantFilter_TB.Location = new Point(348, 22);
-		_identifiantFilter_TB.Name = "_identifiantFilter_TB";
-		_identifiantFilter_TB.Size = new Size(200, 21);
-		_identifiantFilter_TB.TabIndex = 15;
+		_identifierFilter_TB.BackColor = Color.Black;
+		_identifierFilter_TB.Font = new Font("Courier New", 9F, FontStyle.Regular, GraphicsUnit.Point);
+		_identifierFilter_TB.ForeColor = Color.White;
+		_identifierFilter_TB.Location = new Point(348, 22);
+		_identifierFilter_TB.Name = "_identifierFilter_TB";
+		_identifierFilter_TB.Size = new Size(200, 21);
+		_identifierFilter_TB.TabIndex = 15;
 		// 
 		// label6
 		// 
@@ -625,14 +625,14 @@ partial class UserServicesControl
 	private TextBox _phoneNumber_TB;
 	private GroupBox groupBox5;
 	private Label label7;
-	private TextBox _identifiantFilter_TB;
+	private TextBox _identifierFilter_TB;
 	private Label label6;
 	private Label label8;
 	private TextBox _textFilter_TB;
 	private CheckBox _remind_CKB;
 	private ToolStripMenuItem showWarningsToolStripMenuItem;
 	private ToolStripMenuItem showLogsToolStripMenuItem;
-	private ToolStripMenuItem toolStripMenuItem1;
+	private ToolStripMenuItem aboutToolStripMenuItem;
 	private Button _passwordQrCode_B;
 	private Button _usernameQrCode_B;
 }

@@ -114,7 +114,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 		_password_PTB.LostFocus += _password_PTB_LostFocus;
 
 		_serviceFilter_TB.TextChanged += _filter_TB_TextChanged;
-		_identifiantFilter_TB.TextChanged += _filter_TB_TextChanged;
+		_identifierFilter_TB.TextChanged += _filter_TB_TextChanged;
 		_textFilter_TB.TextChanged += _filter_TB_TextChanged;
 
 		_clear_B.Click += _clear_B_Click;
@@ -187,7 +187,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 		_timeoutTimer.Stop();
 		Window.Hide();
 
-		if (!_abordIfInfoChanged(allowCancel))
+		if (!_abortIfInfoChanged(allowCancel))
 			_logout();
 		else
 		{
@@ -227,7 +227,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 		Text = _getTitle();
 
 		// LogoutTimeout is in minutes, 0 turning it off. The log entry says "with saving changes";
-		// _abordIfInfoChanged rewrites it if the user declines to save.
+		// _abortIfInfoChanged rewrites it if the user declines to save.
 		if (_selectedUser.LogoutTimeout > 0 && (DateTime.Now - _lastActionTime).TotalMinutes >= _selectedUser.LogoutTimeout)
 		{
 			_selectedUser.UserLogs.AddLog(_selectedUser.UserId, "Login timeout reached with saving changes");
@@ -289,7 +289,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 		return t;
 	}
 
-	private void _setpasswordToWrite(String passwordToWrite)
+	private void _setPasswordToWrite(String passwordToWrite)
 	{
 		var selectedAccount = _getSelectedAccount();
 
@@ -609,7 +609,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 	/// fails; the list selection is then put back to the stored index. On No the edits are dropped,
 	/// and a pending "Login timeout reached" log is rewritten to say the changes were not saved.
 	/// </summary>
-	private Boolean _abordIfInfoChanged(Boolean allowCancel = true, ListBox? source = null)
+	private Boolean _abortIfInfoChanged(Boolean allowCancel = true, ListBox? source = null)
 	{
 		YNullReferenceException.CheckNull(_selectedUser, nameof(_selectedUser));
 		YNullReferenceException.CheckNull(_selectedUser.UserLogs, nameof(_selectedUser.UserLogs));
@@ -676,7 +676,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 			return;
 
 		var services = _selectedUser.Services
-			.Where(x => x.MeetFilterConditions(_serviceFilter_TB.Text, _identifiantFilter_TB.Text, _textFilter_TB.Text))
+			.Where(x => x.MeetFilterConditions(_serviceFilter_TB.Text, _identifierFilter_TB.Text, _textFilter_TB.Text))
 			.OrderBy(x => x.ServiceName)
 			.ToArray();
 		_selectedServiceIndex = 0;
@@ -724,7 +724,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 
 		_selectedAccountIndex = 0;
 		var accounts = selectedService.Accounts
-			.Where(x => x.MeetFilterConditions(_identifiantFilter_TB.Text, _textFilter_TB.Text))
+			.Where(x => x.MeetFilterConditions(_identifierFilter_TB.Text, _textFilter_TB.Text))
 			.OrderBy(x => x.ToString())
 			.ToArray();
 		_accounts_LB.Items.AddRange(accounts);
@@ -838,7 +838,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 	private void _clear_B_Click(Object? sender = null, EventArgs? e = null)
 	{
 		_locker.Lock();
-		_serviceFilter_TB.Text = _identifiantFilter_TB.Text = _textFilter_TB.Text = "";
+		_serviceFilter_TB.Text = _identifierFilter_TB.Text = _textFilter_TB.Text = "";
 		_serviceFilter_TB.Focus();
 		_locker.Unlock();
 		_filter_TB_TextChanged(null, null);
@@ -859,7 +859,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 			selectedService == null ||
 			_locker.IsLocked ||
 			_accounts_LB.SelectedItem == null ||
-			_abordIfInfoChanged(source: _accounts_LB))
+			_abortIfInfoChanged(source: _accounts_LB))
 			return;
 
 		_selectedAccountIndex = _accounts_LB.SelectedIndex;
@@ -873,7 +873,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 
 		if (_locker.IsLocked ||
 			_services_LB.SelectedItem == null ||
-			_abordIfInfoChanged(source: _services_LB))
+			_abortIfInfoChanged(source: _services_LB))
 			return;
 
 		_selectedServiceIndex = _services_LB.SelectedIndex;
@@ -900,7 +900,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 	}
 
 	private void _copy_B_Click(Object? sender, EventArgs e) =>
-		_setpasswordToWrite(_password_PTB.Text);
+		_setPasswordToWrite(_password_PTB.Text);
 
 	private void _hotKeyManager_HotKeyPressed(Object? sender, YHotKeyEventArgs e)
 	{
@@ -924,7 +924,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 			// Logs and stages the password, then takes it straight back off the clipboard.
 			// _pasteText puts it there again for the paste, where the timer picks it up for
 			// clearing.
-			_setpasswordToWrite(acc.Password);
+			_setPasswordToWrite(acc.Password);
 			_pasteText(_getPasswordToWrite());
 		}
 	}
@@ -1070,7 +1070,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 	/// </summary>
 	private void _userForm_FormClosing(Object? sender, FormClosingEventArgs e)
 	{
-		if (_abordIfInfoChanged())
+		if (_abortIfInfoChanged())
 			e.Cancel = true;
 		else
 		{
@@ -1114,7 +1114,7 @@ public partial class UserServicesControl: UserControl, IYWindow
 		_logsControl.Window.Show();
 	}
 
-	private void _toolStripMenuItem1_Click(Object? sender, EventArgs e)
+	private void _aboutToolStripMenuItem_Click(Object? sender, EventArgs e)
 	{
 		AboutControl.ShowAboutDialog();
 	}

@@ -32,7 +32,7 @@ namespace Calbezo.Apps.PassKey.Forms
         private TabControl tabControl1;
         private TabPage tabPage1;
         private TabPage tabPage2;
-        private NumericUpDown _loginTimeout_NUD;
+        private NumericUpDown _logoutTimeout_NUD;
         private Label label3;
         private Label label5;
         private NumericUpDown _cleaningClipboardTimeout_NUD;
@@ -83,7 +83,7 @@ namespace Calbezo.Apps.PassKey.Forms
                 _passwords_PC.AddRange(_user.Passwords);
                 
                 _passwordTimeout_NUD.Value = _user.PasswordsTimeout;
-                _loginTimeout_NUD.Value = _user.LogoutTimeout;
+                _logoutTimeout_NUD.Value = _user.LogoutTimeout;
                 _cleaningClipboardTimeout_NUD.Value = _user.CleaningClipboardTimeout;
                 // QrCodeDuration is stored in milliseconds and shown in seconds with one decimal,
                 // so 2500 shows as 2.5.
@@ -233,7 +233,7 @@ namespace Calbezo.Apps.PassKey.Forms
                 }
                 // Mono's NumericUpDown can miss an edit of one keystroke, so each box first takes
                 // the number it shows.
-                foreach (var box in new[] { _passwordTimeout_NUD, _loginTimeout_NUD, _cleaningClipboardTimeout_NUD, _qrCodeDuration_NUD })
+                foreach (var box in new[] { _passwordTimeout_NUD, _logoutTimeout_NUD, _cleaningClipboardTimeout_NUD, _qrCodeDuration_NUD })
                     if (decimal.TryParse(box.Text, out var shown))
                         box.Value = Math.Min(box.Maximum, Math.Max(box.Minimum, shown));
                 // Each setting is logged before it is assigned, and nothing is saved until every
@@ -243,10 +243,10 @@ namespace Calbezo.Apps.PassKey.Forms
                     _user.UserLogs.AddLog(username.GetCalbezoHash(), "Password Timeout changed");
                     _user.PasswordsTimeout = (int)_passwordTimeout_NUD.Value;
                 }
-                if (_user.LogoutTimeout != _loginTimeout_NUD.Value)
+                if (_user.LogoutTimeout != _logoutTimeout_NUD.Value)
                 {
                     _user.UserLogs.AddLog(username.GetCalbezoHash(), "Login Timeout changed");
-                    _user.LogoutTimeout = (int)_loginTimeout_NUD.Value;
+                    _user.LogoutTimeout = (int)_logoutTimeout_NUD.Value;
                 }
                 if (_user.CleaningClipboardTimeout != _cleaningClipboardTimeout_NUD.Value)
                 {
@@ -298,7 +298,7 @@ namespace Calbezo.Apps.PassKey.Forms
             label5 = new Label();
             _cleaningClipboardTimeout_NUD = new NumericUpDown();
             label4 = new Label();
-            _loginTimeout_NUD = new NumericUpDown();
+            _logoutTimeout_NUD = new NumericUpDown();
             label3 = new Label();
             ((ISupportInitialize)_passwordTimeout_NUD).BeginInit();
             tabControl1.SuspendLayout();
@@ -306,7 +306,7 @@ namespace Calbezo.Apps.PassKey.Forms
             tabPage2.SuspendLayout();
             ((ISupportInitialize)_qrCodeDuration_NUD).BeginInit();
             ((ISupportInitialize)_cleaningClipboardTimeout_NUD).BeginInit();
-            ((ISupportInitialize)_loginTimeout_NUD).BeginInit();
+            ((ISupportInitialize)_logoutTimeout_NUD).BeginInit();
             SuspendLayout();
             // 
             // label1
@@ -419,7 +419,7 @@ namespace Calbezo.Apps.PassKey.Forms
             tabPage2.Controls.Add(label5);
             tabPage2.Controls.Add(_cleaningClipboardTimeout_NUD);
             tabPage2.Controls.Add(label4);
-            tabPage2.Controls.Add(_loginTimeout_NUD);
+            tabPage2.Controls.Add(_logoutTimeout_NUD);
             tabPage2.Controls.Add(label3);
             tabPage2.Controls.Add(_passwordTimeout_NUD);
             tabPage2.Controls.Add(label2);
@@ -480,15 +480,15 @@ namespace Calbezo.Apps.PassKey.Forms
             label4.TabIndex = 13;
             label4.Text = "Clear clipboard if it contains any of your passwords every                    seconds. *\r\n";
             // 
-            // _loginTimeout_NUD
+            // _logoutTimeout_NUD
             // 
-            _loginTimeout_NUD.BackColor = Color.Black;
-            _loginTimeout_NUD.ForeColor = Color.White;
-            _loginTimeout_NUD.Location = new Point(84, 39);
-            _loginTimeout_NUD.Maximum = new decimal(new int[] { 999, 0, 0, 0 });
-            _loginTimeout_NUD.Name = "_loginTimeout_NUD";
-            _loginTimeout_NUD.Size = new Size(45, 23);
-            _loginTimeout_NUD.TabIndex = 12;
+            _logoutTimeout_NUD.BackColor = Color.Black;
+            _logoutTimeout_NUD.ForeColor = Color.White;
+            _logoutTimeout_NUD.Location = new Point(84, 39);
+            _logoutTimeout_NUD.Maximum = new decimal(new int[] { 999, 0, 0, 0 });
+            _logoutTimeout_NUD.Name = "_logoutTimeout_NUD";
+            _logoutTimeout_NUD.Size = new Size(45, 23);
+            _logoutTimeout_NUD.TabIndex = 12;
             // 
             // label3
             // 
@@ -519,7 +519,7 @@ namespace Calbezo.Apps.PassKey.Forms
             tabPage2.PerformLayout();
             ((ISupportInitialize)_qrCodeDuration_NUD).EndInit();
             ((ISupportInitialize)_cleaningClipboardTimeout_NUD).EndInit();
-            ((ISupportInitialize)_loginTimeout_NUD).EndInit();
+            ((ISupportInitialize)_logoutTimeout_NUD).EndInit();
             ResumeLayout(false);
         }
     }

@@ -50,7 +50,7 @@ public partial class WarningsControl : UserControl, IYWindow
         
         // Mono raises a list box's MouseClick for the left button only, so the right click is
         // taken on MouseUp.
-        _expiredPasswords_LB.MouseUp += _expiredPasswords_LB_MouseClick;
+        _expiredPasswords_LB.MouseUp += _expiredPasswords_LB_MouseUp;
         _duplicatedPasswords_TV.NodeMouseClick += _duplicatedPasswords_TV_NodeMouseClick;
         
         // The closing hook waits for the handle because the containing form is reached through
@@ -63,7 +63,7 @@ public partial class WarningsControl : UserControl, IYWindow
         ((Form)Window).FormClosing += _containingForm_FormClosing;
     }
 
-     private void _expiredPasswords_LB_MouseClick(object? sender, MouseEventArgs e)
+     private void _expiredPasswords_LB_MouseUp(object? sender, MouseEventArgs e)
      {
          // A right click first selects the item under the pointer.
          if (e.Button == MouseButtons.Right)

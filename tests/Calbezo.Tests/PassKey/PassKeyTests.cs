@@ -56,7 +56,7 @@ public abstract class PassKeyTest : IDisposable
         for (var i = 0; i < passwords.Length; i++)
             rows.Passwords[i].Password = passwords[i];
         // Typed, as a user would: the box shows the number before it takes it as its value.
-        UI.Field<NumericUpDown>(settings, "_loginTimeout_NUD").Text = logoutTimeout.ToString();
+        UI.Field<NumericUpDown>(settings, "_logoutTimeout_NUD").Text = logoutTimeout.ToString();
         UI.Field<Button>(settings, "_ok_B").PerformClick();
         return settings;
     }
@@ -238,5 +238,5 @@ public class LoginTests : PassKeyTest
 
     [Fact]
     public void AboutDialogOpensFromTheLoginWindow() =>
-        Assert.Single(UI.Answer(UI.Field<ToolStripMenuItem>(StartLogin(), "toolStripMenuItem1").PerformClick, "OK"));
+        Assert.Single(UI.Answer(UI.Field<ToolStripMenuItem>(StartLogin(), "aboutToolStripMenuItem").PerformClick, "OK"));
 }

@@ -170,11 +170,11 @@ public class ServicesTests : PassKeyTest
         Assert.Equal(["Mail"], _listed("_services_LB"));
         Assert.Equal(["Home (home@example.org)", "Work (me@example.org)"], _listed("_accounts_LB"));
 
-        _set("_identifiantFilter_TB", "home");
+        _set("_identifierFilter_TB", "home");
         Assert.Equal(["Home (home@example.org)"], _listed("_accounts_LB"));
 
         _set("_serviceFilter_TB", "");
-        _set("_identifiantFilter_TB", "");
+        _set("_identifierFilter_TB", "");
         _set("_textFilter_TB", "work");
         Assert.Equal(["Mail"], _listed("_services_LB"));
         Assert.Equal(["Work (me@example.org)"], _listed("_accounts_LB"));
