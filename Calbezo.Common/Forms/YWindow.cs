@@ -45,8 +45,4 @@ public class YWindow : Form
     /// </summary>
     public static YWindow FromControl(Control control) =>
         control.Parent as YWindow is { IsDisposed: false } window ? window : new YWindow(control);
-
-    public static YWindow FromControl<T>(T control)
-        where T : Control =>
-        FromControl((Control)control);
 }

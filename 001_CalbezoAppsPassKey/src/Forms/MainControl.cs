@@ -65,7 +65,7 @@ public partial class MainControl : UserControl, IYWindow
     private readonly List<string> _passwords = [];
     private UserLogs? _userLogs = null;
     public static string AppTitle =>
-        $"𝚼.P@s$Key - v{YAssemblyInformations.GetAssemblyVersion(YAssemblyInformations.YTargetAssembly.ExecutingAssembly).ToString()}";
+        $"𝚼.P@s$Key - v{YAssemblyInformations.GetAssemblyVersion(YAssemblyInformations.YTargetAssembly.ExecutingAssembly)}";
 
     public MainControl(string[] args)
     {
@@ -158,7 +158,7 @@ public partial class MainControl : UserControl, IYWindow
                                 "Error");
                         else
                             YUserInteract.Alert(
-                                $"Logs database file corrupted.\nDatabase file : {YSecurity.GetCalbezoHash(_username)}.pkl\nError source : {exception.Source}\nError level : {exception.ErrorLevel.ToString()}",
+                                $"Logs database file corrupted.\nDatabase file : {YSecurity.GetCalbezoHash(_username)}.pkl\nError source : {exception.Source}\nError level : {exception.ErrorLevel}",
                                 "Error");
                         exception.Handle();
                     }
@@ -282,7 +282,7 @@ public partial class MainControl : UserControl, IYWindow
             if (exception.ErrorSource != YSecurityErrorException.SourceCode.DatabaseFile)
             {
                 YUserInteract.Alert(
-                    $"Database file corrupted.\nDatabase file : {YSecurity.GetCalbezoHash(username)}.pku\nError source : {exception.Source}\nError level : {exception.ErrorLevel.ToString()}",
+                    $"Database file corrupted.\nDatabase file : {YSecurity.GetCalbezoHash(username)}.pku\nError source : {exception.Source}\nError level : {exception.ErrorLevel}",
                     "Error");
             }
             else
@@ -299,13 +299,13 @@ public partial class MainControl : UserControl, IYWindow
                 if (log != null)
                 {
                     log.LogId = DateTime.Now.Ticks;
-                    log.LogMessage = $"Attempt to login with {exception.ErrorLevel.ToString()} passwords";
+                    log.LogMessage = $"Attempt to login with {exception.ErrorLevel} passwords";
                     _userLogs.Save();
                 }
                 else
                 {
                     _userLogs.AddLog(YSecurity.GetCalbezoHash(username),
-                        $"Attempt to login with {exception.ErrorLevel.ToString()} passwords");
+                        $"Attempt to login with {exception.ErrorLevel} passwords");
                 }
             }
 

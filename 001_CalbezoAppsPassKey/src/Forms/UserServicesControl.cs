@@ -490,17 +490,17 @@ public partial class UserServicesControl: UserControl, IYWindow
 
 		// Deletions are saved at once by the delete buttons, but their log entries are written
 		// only here, on the next save.
-		foreach (var service2 in _removedServices)
-			_selectedUser.UserLogs.AddLog(service2.ServiceId, "Service '" + service2.ServiceName + "' removed");
+		foreach (var removedService in _removedServices)
+			_selectedUser.UserLogs.AddLog(removedService.ServiceId, "Service '" + removedService.ServiceName + "' removed");
 		_removedServices.Clear();
 
-		foreach (var account2 in _removedAccounts)
+		foreach (var removedAccount in _removedAccounts)
 		{
-			log = $"Account '{account2}' removed";
-			var acname = _selectedUser.Services.FirstOrDefault(x => x.ServiceId == account2.ServiceId);
-			if (acname != null)
-				log = $"Account '{account2}' from Service '{acname.ServiceName}' removed";
-			_selectedUser.UserLogs.AddLog(account2.AccountId, log);
+			log = $"Account '{removedAccount}' removed";
+			var accountService = _selectedUser.Services.FirstOrDefault(x => x.ServiceId == removedAccount.ServiceId);
+			if (accountService != null)
+				log = $"Account '{removedAccount}' from Service '{accountService.ServiceName}' removed";
+			_selectedUser.UserLogs.AddLog(removedAccount.AccountId, log);
 		}
 		_removedAccounts.Clear();
 

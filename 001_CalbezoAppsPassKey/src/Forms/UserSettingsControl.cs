@@ -147,10 +147,10 @@ namespace Calbezo.Apps.PassKey.Forms
             else
             {
                 // A user's file is named after the hash of the username plus ".pku". If no file
-                // matches, ufn is null and File.Exists returns false.
-                string ufn = Directory.GetFiles(MainControl.DatabaseDirectory, username.GetCalbezoHash() + ".pku", SearchOption.TopDirectoryOnly).FirstOrDefault();
+                // matches, userFile is null and File.Exists returns false.
+                string userFile = Directory.GetFiles(MainControl.DatabaseDirectory, username.GetCalbezoHash() + ".pku", SearchOption.TopDirectoryOnly).FirstOrDefault();
 
-                if (File.Exists(ufn))
+                if (File.Exists(userFile))
                 {
                     if (_user == null)
                     {
@@ -161,8 +161,8 @@ namespace Calbezo.Apps.PassKey.Forms
                     {
                         // When editing, a matching file is accepted only if it belongs to this
                         // user's own username hash.
-                        string hash_of_ufn = _user.Username.GetCalbezoHash();
-                        if (hash_of_ufn != Path.GetFileNameWithoutExtension(ufn))
+                        string userHash = _user.Username.GetCalbezoHash();
+                        if (userHash != Path.GetFileNameWithoutExtension(userFile))
                         {
                             YUserInteract.Alert("Cannot connect the user '" + username + "'.", "Error");
                             return;
@@ -195,40 +195,40 @@ namespace Calbezo.Apps.PassKey.Forms
                     // at index i + 1, so every password index is shifted by one here and below.
                     _user.HashedPasswords[0] = username;
                 }
-                List<string> p = _user.Passwords.ToList();
-                List<string> hp = _user.HashedPasswords.ToList();
+                List<string> userPasswords = _user.Passwords.ToList();
+                List<string> hashedPasswords = _user.HashedPasswords.ToList();
                 // Appended or removed rows never set the flag inside the loop, so a change in
                 // count has to mark the change here.
-                bool change = passwords.Length != p.Count;
+                bool change = passwords.Length != userPasswords.Count;
                 for (int i = 0; i < passwords.Length; ++i)
                 {
-                    if (i < p.Count)
+                    if (i < userPasswords.Count)
                     {
-                        if (passwords[i] != p[i])
+                        if (passwords[i] != userPasswords[i])
                         {
                             change = true;
-                            p[i] = passwords[i];
-                            hp[i + 1] = passwords[i].GetSlowCalbezoHash(MainControl.GlobalTimeFactor);
+                            userPasswords[i] = passwords[i];
+                            hashedPasswords[i + 1] = passwords[i].GetSlowCalbezoHash(MainControl.GlobalTimeFactor);
                         }
                     }
                     else
                     {
-                        p.Add(passwords[i]);
-                        hp.Add(passwords[i].GetSlowCalbezoHash(MainControl.GlobalTimeFactor));
+                        userPasswords.Add(passwords[i]);
+                        hashedPasswords.Add(passwords[i].GetSlowCalbezoHash(MainControl.GlobalTimeFactor));
                     }
                 }
                 // Trailing entries are removed from the end so the remaining indices stay valid.
-                // For example, going from 3 passwords to 1 removes p[2] and hp[3], then p[1] and
-                // hp[2].
-                for (int i = p.Count - 1; i >= passwords.Length; --i)
+                // For example, going from 3 passwords to 1 removes userPasswords[2] and
+                // hashedPasswords[3], then userPasswords[1] and hashedPasswords[2].
+                for (int i = userPasswords.Count - 1; i >= passwords.Length; --i)
                 {
-                    p.RemoveAt(i);
-                    hp.RemoveAt(i + 1);
+                    userPasswords.RemoveAt(i);
+                    hashedPasswords.RemoveAt(i + 1);
                 }
                 if (change)
                 {
-                    _user.Passwords = p.ToArray();
-                    _user.HashedPasswords = hp.ToArray();
+                    _user.Passwords = userPasswords.ToArray();
+                    _user.HashedPasswords = hashedPasswords.ToArray();
                     _user.UserLogs.AddLog(username.GetCalbezoHash(), "Passwords changed");
                 }
                 // Mono's NumericUpDown can miss an edit of one keystroke, so each box first takes

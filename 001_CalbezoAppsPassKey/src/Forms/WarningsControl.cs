@@ -17,7 +17,7 @@ public partial class WarningsControl : UserControl, IYWindow
         {
             if(_window is null || _window.IsDisposed)
             {
-                _window = YWindow.FromControl<WarningsControl>(this);
+                _window = YWindow.FromControl(this);
             }
 
             return _window;
@@ -54,13 +54,13 @@ public partial class WarningsControl : UserControl, IYWindow
         _duplicatedPasswords_TV.NodeMouseClick += _duplicatedPasswords_TV_NodeMouseClick;
         
         // The closing hook waits for the handle because the containing form is reached through
-        // Window and cast to Form.
+        // Window.
         base.HandleCreated += _handleCreated;
     }
     
      private void _handleCreated(object? sender, EventArgs e)
     {
-        ((Form)Window).FormClosing += _containingForm_FormClosing;
+        Window.FormClosing += _containingForm_FormClosing;
     }
 
      private void _expiredPasswords_LB_MouseUp(object? sender, MouseEventArgs e)
@@ -75,8 +75,7 @@ public partial class WarningsControl : UserControl, IYWindow
 
          // List items are added in the same order as ExpiredPasswords, so the selected index maps
          // straight to the account.
-         Account target = ExpiredPasswords[_expiredPasswords_LB.SelectedIndex];
-         _gotoAccount(target);
+         _gotoAccount(ExpiredPasswords[_expiredPasswords_LB.SelectedIndex]);
      }
      
      private void _duplicatedPasswords_TV_NodeMouseClick(object? sender, TreeNodeMouseClickEventArgs e)
@@ -90,8 +89,7 @@ public partial class WarningsControl : UserControl, IYWindow
 
          // The parent index is the group's position and the node index is the account's position
          // within it, because the tree is built in that order.
-         Account target = ((IGrouping<string, Account>)DuplicatedPasswords[e.Node.Parent.Index]).ToArray()[e.Node.Index];
-         _gotoAccount(target);
+         _gotoAccount(DuplicatedPasswords[e.Node.Parent.Index].ToArray()[e.Node.Index]);
      }
 
      private void _gotoAccount(Account account)
