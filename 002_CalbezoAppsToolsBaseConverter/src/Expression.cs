@@ -159,13 +159,13 @@ namespace Calbezo.Apps.Tools.BaseConverter
                     // The shift count is taken from the text of b after its first two characters,
                     // so b's string form must carry a two-character prefix before plain decimal
                     // digits, or long.Parse throws.
-                    var bstr = b.ToString();
-                    var bl = long.Parse(bstr[2..]);
-                    return a.ShiftToLeft(bl);
+                    var countText = b.ToString();
+                    var count = long.Parse(countText[2..]);
+                    return a.ShiftToLeft(count);
                 case ">":
-                    bstr = b.ToString();
-                    bl = long.Parse(bstr[2..]);
-                    return a.ShiftToRight(bl);
+                    countText = b.ToString();
+                    count = long.Parse(countText[2..]);
+                    return a.ShiftToRight(count);
                 case "+":
                     return a + b;
                 case "*":
