@@ -58,7 +58,7 @@ public partial class MainForm : Form
             // i = 0 gives Ctrl+1 and i = 8 gives Ctrl+9.
             if (i < 9)
                 menuItem.ShortcutKeys = (Keys.Control | (Keys.D0 + i + 1));
-            menuItem.Click += _toolStripMenuItem_Click;
+            menuItem.Click += _recentFileToolStripMenuItem_Click;
             recentFilesToolStripMenuItem.DropDownItems.Add(menuItem);
         }
         recentFilesToolStripMenuItem.Enabled = recentFilesToolStripMenuItem.DropDownItems.Count != 0;
@@ -67,11 +67,10 @@ public partial class MainForm : Form
     /// <summary>
     /// Event handler for ToolStripMenuItem Click event.
     /// </summary>
-    private void _toolStripMenuItem_Click(object? sender, EventArgs e)
+    private void _recentFileToolStripMenuItem_Click(object? sender, EventArgs e)
     {
         // The menu Text is used as the path, so it must stay the full file path.
-        var file = (sender as ToolStripMenuItem)?.Text ?? string.Empty;
-        _loadCsv(file);
+        _loadCsv((sender as ToolStripMenuItem)?.Text ?? string.Empty);
     }
 
     /// <summary>
@@ -95,7 +94,7 @@ public partial class MainForm : Form
     /// </summary>
     private void _loadCsv(string csvFile)
     {
-        List<string> graphs = new();
+        List<string> rowLabels = new();
         string[] lines;
         try
         {
@@ -125,29 +124,29 @@ public partial class MainForm : Form
         categories = categories[1..];
 
         // Holds every parsed value, one list per category column, in row order.
-        List<List<double>> maxByItemByCategory = new();
+        List<List<double>> valuesByCategory = new();
 
         foreach (var line in lines)
         {
-            var statistics = line.SplitNotNull(',');
+            var cells = line.SplitNotNull(',');
             // Rows whose field count differs from the header are skipped.
-            if (statistics.Length != categories.Length + 1)
+            if (cells.Length != categories.Length + 1)
                 continue;
 
-            graphs.Add(statistics[0]);
-            statistics = statistics[1..];
-            for (var i = 0; i < statistics.Length; i++)
+            rowLabels.Add(cells[0]);
+            cells = cells[1..];
+            for (var i = 0; i < cells.Length; i++)
             {
-                if (i >= maxByItemByCategory.Count)
-                    maxByItemByCategory.Add(new());
+                if (i >= valuesByCategory.Count)
+                    valuesByCategory.Add(new());
                 // A comma-separated file can only hold a decimal point, whatever the culture. A
                 // non-numeric cell ends like an unreadable file, before any state changes.
-                if (!double.TryParse(statistics[i], NumberStyles.Float, CultureInfo.InvariantCulture, out var value))
+                if (!double.TryParse(cells[i], NumberStyles.Float, CultureInfo.InvariantCulture, out var value))
                 {
-                    YUserInteract.Alert($"'{statistics[i]}' is not a number.", "Error", MessageBoxButtons.OK);
+                    YUserInteract.Alert($"'{cells[i]}' is not a number.", "Error", MessageBoxButtons.OK);
                     return;
                 }
-                maxByItemByCategory[i].Add(value);
+                valuesByCategory[i].Add(value);
             }
         }
 
@@ -161,11 +160,10 @@ public partial class MainForm : Form
         // Cleared first, because Add rejects sets whose count differs from existing views.
         statisticSetContainer_SSC.Clear();
 
-        for (var i = 0; i < maxByItemByCategory.Count; i++)
+        for (var i = 0; i < valuesByCategory.Count; i++)
         {
             // Every set receives the same list of row labels.
-            StatisticSet set = new(graphTitle, categories[i], graphs, maxByItemByCategory[i]);
-            statisticSetContainer_SSC.Add(set);
+            statisticSetContainer_SSC.Add(new StatisticSet(graphTitle, categories[i], rowLabels, valuesByCategory[i]));
         }
     }
 

@@ -9,7 +9,7 @@ namespace Calbezo.Apps.Tools.Statistics.src.GUI;
 /// </summary>
 public partial class StatisticSetContainer : UserControl
 {
-    private readonly List<StatisticSetView> _staticticSetViews = new();
+    private readonly List<StatisticSetView> _statisticSetViews = new();
 
     /// <summary>
     /// Initializes a new instance of the <see cref="StatisticSetContainer"/> class.
@@ -31,7 +31,7 @@ public partial class StatisticSetContainer : UserControl
     {
         // The views show the first page of the new split, so the page number goes back to 1.
         page_NUD.Value = 1;
-        foreach (var item in _staticticSetViews)
+        foreach (var item in _statisticSetViews)
             item.LoadGraphs();
         _updatePages();
     }
@@ -45,7 +45,7 @@ public partial class StatisticSetContainer : UserControl
     {
         // Returns at the first view with fewer graphs than the page number; later views keep their
         // old page and the page count is not refreshed.
-        foreach (var item in _staticticSetViews)
+        foreach (var item in _statisticSetViews)
             if (item.StatisticSet.Graphs.Count >= page_NUD.Value)
                 item.SetGraph((int)page_NUD.Value - 1);
             else
@@ -76,8 +76,8 @@ public partial class StatisticSetContainer : UserControl
     public void Clear()
     {
         container_P.Controls.Clear();
-        _staticticSetViews.ForEach(x => x.Dispose());
-        _staticticSetViews.Clear();
+        _statisticSetViews.ForEach(x => x.Dispose());
+        _statisticSetViews.Clear();
         // If the value changes, the handler finds no views and resets Maximum to 1.
         page_NUD.Value = 1;
     }
@@ -91,14 +91,14 @@ public partial class StatisticSetContainer : UserControl
     {
         // The page count is taken from the first set only, so every set must share its Count. The
         // check runs before any view is created, so a rejected set leaves the container unchanged.
-        if (_staticticSetViews.Any(x => x.StatisticSet.Count != set.Count))
+        if (_statisticSetViews.Any(x => x.StatisticSet.Count != set.Count))
             throw new InvalidOperationException(
                 "All StatisticSet should be the same count."
             );
 
         var view = new StatisticSetView(set, this);
 
-        _staticticSetViews.Add(view);
+        _statisticSetViews.Add(view);
 
         // Layout is suspended so docking and z-order are applied in one pass.
         container_P.SuspendLayout();
@@ -123,8 +123,8 @@ public partial class StatisticSetContainer : UserControl
     {
         // Division rounded up. For example, 10000 entries at 4000 per page gives 3 pages, and 12
         // entries at 4 per page gives 3.
-        page_NUD.Maximum = _staticticSetViews.Any()
-            ? (_staticticSetViews.First().StatisticSet.Count + EntriesPerPage - 1) / EntriesPerPage
+        page_NUD.Maximum = _statisticSetViews.Any()
+            ? (_statisticSetViews.First().StatisticSet.Count + EntriesPerPage - 1) / EntriesPerPage
             : 1;
         // The blank run leaves room for page_NUD, which sits over the label.
         page_L.Text = $"Page                       of {page_NUD.Maximum}";
@@ -135,7 +135,7 @@ public partial class StatisticSetContainer : UserControl
     /// </summary>
     private void _view_GraphMouseLeave(object? sender, EventArgs e)
     {
-        foreach (var w in _staticticSetViews)
+        foreach (var w in _statisticSetViews)
             w.PointTo(-1);
     }
 
@@ -144,7 +144,7 @@ public partial class StatisticSetContainer : UserControl
     /// </summary>
     private void _view_GraphMouseMove(object? sender, MouseEventArgs e)
     {
-        foreach (var w in _staticticSetViews)
+        foreach (var w in _statisticSetViews)
             w.PointTo(e.X);
     }
 
@@ -156,7 +156,7 @@ public partial class StatisticSetContainer : UserControl
     private void _view_Scrolled(object? sender, ScrollEventArgs e)
     {
         // The sender already has this position, so only the other views are moved.
-        foreach (var w in _staticticSetViews)
+        foreach (var w in _statisticSetViews)
             if (w != sender)
                 w.ScrollTo(e.NewValue);
     }

@@ -15,7 +15,7 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.TextBox maximum_TB;
         private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label value_TB;
+        private System.Windows.Forms.Label value_L;
         private System.Windows.Forms.TextBox sigma_TB;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.TextBox graphMax_TB;
@@ -55,7 +55,7 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
             this.label3 = new System.Windows.Forms.Label();
             this.maximum_TB = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.value_TB = new System.Windows.Forms.Label();
+            this.value_L = new System.Windows.Forms.Label();
             this.graphContainer_P.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.graph_PB)).BeginInit();
             this.statsContainer_P.SuspendLayout();
@@ -184,14 +184,14 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
             this.label2.TabIndex = 2;
             this.label2.Text = "Maximum :";
             // 
-            // value_TB
+            // value_L
             // 
-            this.value_TB.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.value_TB.Location = new System.Drawing.Point(0, 120);
-            this.value_TB.Name = "value_TB";
-            this.value_TB.Size = new System.Drawing.Size(524, 28);
-            this.value_TB.TabIndex = 8;
-            this.value_TB.Text = "Value";
+            this.value_L.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.value_L.Location = new System.Drawing.Point(0, 120);
+            this.value_L.Name = "value_L";
+            this.value_L.Size = new System.Drawing.Size(524, 28);
+            this.value_L.TabIndex = 8;
+            this.value_L.Text = "Value";
             // 
             // StatisticSetView
             // 
@@ -199,7 +199,7 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.Controls.Add(this.graphContainer_P);
-            this.Controls.Add(this.value_TB);
+            this.Controls.Add(this.value_L);
             this.Controls.Add(this.statsContainer_P);
             this.DoubleBuffered = true;
             this.MaximumSize = new System.Drawing.Size(0, 150);

@@ -98,7 +98,7 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
         {
             if (index == -1)
             {
-                this.value_TB.Text = this.StatisticSet.ValueName;
+                this.value_L.Text = this.StatisticSet.ValueName;
                 this.graphMax_TB.Text = this.StatisticSet.GraphMax.ToString();
                 this.minimum_TB.Text = this.StatisticSet.Minimum.ToString();
                 this.maximum_TB.Text = this.StatisticSet.Maximum.ToString();
@@ -109,7 +109,7 @@ namespace Calbezo.Apps.Tools.Statistics.GUI
             {
                 // The index is page-relative: page 3 with 500 entries per page and index 20 reads
                 // entry 1020.
-                this.value_TB.Text = this.StatisticSet.GetStringAt((this._statisticSetContainer.PageNumber - 1) * this._statisticSetContainer.EntriesPerPage + index);
+                this.value_L.Text = this.StatisticSet.GetStringAt((this._statisticSetContainer.PageNumber - 1) * this._statisticSetContainer.EntriesPerPage + index);
             }
         }
 

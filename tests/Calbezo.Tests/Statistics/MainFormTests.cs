@@ -35,7 +35,7 @@ public class MainFormTests : IDisposable
 
     private StatisticSetContainer _container => UI.Field<StatisticSetContainer>(_form, "statisticSetContainer_SSC");
 
-    private List<StatisticSetView> _views => UI.Field<List<StatisticSetView>>(_container, "_staticticSetViews");
+    private List<StatisticSetView> _views => UI.Field<List<StatisticSetView>>(_container, "_statisticSetViews");
 
     private static string _box(StatisticSetView view, string name) => UI.Field<Control>(view, name).Text;
 
@@ -59,7 +59,7 @@ public class MainFormTests : IDisposable
         _waitForGraphs();
 
         Assert.EndsWith(" - " + Path.GetFileName(file), _form.Text);
-        Assert.Equal(["Apples", "Pears"], _views.Select(x => _box(x, "value_TB")));
+        Assert.Equal(["Apples", "Pears"], _views.Select(x => _box(x, "value_L")));
         var apples = _views[0];
         Assert.Equal("10", _box(apples, "graphMax_TB"));
         Assert.Equal("2", _box(apples, "minimum_TB"));
@@ -96,11 +96,11 @@ public class MainFormTests : IDisposable
 
         // Rows are read bottom to top, so column 0 is the last row.
         UI.Raise(graph, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 0, 50, 0));
-        Assert.Equal("Day : d7 - Apples : 9", _box(_views[0], "value_TB"));
-        Assert.Equal("Day : d7 - Pears : 70", _box(_views[1], "value_TB"));
+        Assert.Equal("Day : d7 - Apples : 9", _box(_views[0], "value_L"));
+        Assert.Equal("Day : d7 - Pears : 70", _box(_views[1], "value_L"));
 
         UI.Raise(graph, "OnMouseLeave", EventArgs.Empty);
-        Assert.Equal(["Apples", "Pears"], _views.Select(x => _box(x, "value_TB")));
+        Assert.Equal(["Apples", "Pears"], _views.Select(x => _box(x, "value_L")));
     }
 
     [Fact]
@@ -140,7 +140,7 @@ public class MainFormTests : IDisposable
 
         pageBox.Value = 2;
         UI.Raise(graph, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 50, 0));
-        Assert.Equal("N : r1990 - B : 1", _box(_views[1], "value_TB"));
+        Assert.Equal("N : r1990 - B : 1", _box(_views[1], "value_L"));
 
         var first = UI.Field<Panel>(_views[0], "graphContainer_P");
         var second = UI.Field<Panel>(_views[1], "graphContainer_P");
