@@ -116,16 +116,16 @@ namespace Calbezo.Apps.Tools.Statistics.Model
                 {
                     // Fraction of GraphMax, 0 to below 1, shifting colour from blue for low values
                     // to red for high ones.
-                    double percent = (values[i] / GraphMax);
+                    double percent = values[i] / GraphMax;
                     byte red = (byte)(255 * percent);
                     byte green = (byte)(255 * percent);
                     green = (byte)(255 - green);
                     byte height = (byte)(bmp.Height * percent);
                     var color = Color.FromArgb(255, red, 0, green);
-                    using var c = new Pen(color, 1);
+                    using var pen = new Pen(color, 1);
                     Point p1 = new Point(i, bmp.Height - height);
                     Point p2 = new Point(i, bmp.Height);
-                    gfx.DrawLine(c, p1, p2);
+                    gfx.DrawLine(pen, p1, p2);
                 }
                 gfx.DrawLine(Pens.Red, new Point(0, bmp.Height - redHeight), new Point(values.Length, bmp.Height - redHeight));
                 gfx.DrawLine(Pens.Green, new Point(0, bmp.Height - greenHeight), new Point(values.Length, bmp.Height - greenHeight));
@@ -139,11 +139,11 @@ namespace Calbezo.Apps.Tools.Statistics.Model
             if (Values.Any())
             {
                 double avg = Values.Average();
-                double sum = Values.Sum(d => Math.Pow(d - avg, 2));
+                double squaredDeviations = Values.Sum(d => Math.Pow(d - avg, 2));
                 _average = avg;
                 // Population deviation, dividing by the count: values 2 and 4 give mean 3 and
                 // sigma 1.
-                _sigma = (Math.Sqrt((sum) / Values.Count));
+                _sigma = Math.Sqrt(squaredDeviations / Values.Count);
             }
             else
             {
